@@ -1,10 +1,5 @@
 using UnityEngine;
 
-public enum EasingOption
-{
-    Linear, OutCubic, Bounce, Elastic, OutBackCubic
-}
-
 public class EasingDemo : MonoBehaviour {
     
     private delegate float EasingFunction(float t, float b, float c, float d);

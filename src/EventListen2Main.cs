@@ -13,6 +13,7 @@ public class EventListen2Main : MonoBehaviour, MadEventHandler
 	public GameObject btnFreeCoin;
 	public GameObject btnPersonal;
 	public GameObject btnCharge;
+	public GameObject btnHelp;
 	public UISprite picIconName;
 	public UILabel txtHeroName;
 	public UILabel txtInstanceCount;
@@ -77,6 +78,10 @@ public class EventListen2Main : MonoBehaviour, MadEventHandler
 			if(btnFreeCoin)
 			{
 				UIEventListener.Get (btnFreeCoin).onClick=FreeCoins;
+			}
+			if(btnHelp)
+			{
+				UIEventListener.Get(btnHelp).onClick=ShowHelp;
 			}
 		}
 	}

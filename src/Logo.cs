@@ -19,8 +19,7 @@ public class Logo : MonoBehaviour {
 
 	private IEnumerator LoadNextLevel ()
 	{
-			// WaitForSeconds takes seconds, so this waits 5000 seconds, not 5 seconds.
-			yield return new WaitForSeconds(5000);
+			yield return new WaitForSeconds(5);
 
 			Application.LoadLevel("TestScene");
 	}

@@ -37,6 +37,7 @@ public class Mad : MonoBehaviour
 
 	public void Init ()
 	{
+		pluginAdmob = (PluginNewAdmob)System.Array.Find (pluginArrary, p => p.Id () == PLUGIN_ADMOB);
 		InitAll ();
 	}
 

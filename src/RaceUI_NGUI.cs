@@ -210,7 +210,7 @@ public class RaceUI_NGUI : RaceUIBase
 		base.Setup(mgr);
 		
 		labelLapTotal.text = RaceManager.levelConfig.circles + "  lap";
-		if (RaceManager.levelConfig.mode == RaceConfig.Mode.Rank)
+		if (RaceManager.levelConfig.mode == RaceConfig.RaceMode.Circuit)
 		{
 			labelPositionTotal.gameObject.SetActive(true);
             labelRaceModeSep.gameObject.SetActive(true);
@@ -352,7 +352,7 @@ public class RaceUI_NGUI : RaceUIBase
 		labelTimes[lap].text = formatedRecords[lap];
 		
 		// update ranking status
-		if (RaceManager.levelConfig.mode == RaceConfig.Mode.Rank)
+		if (RaceManager.levelConfig.mode == RaceConfig.RaceMode.Circuit)
 		{
 			if (standing != register.standing)
 			{

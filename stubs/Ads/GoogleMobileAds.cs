@@ -1,0 +1,138 @@
+// Stand-in for the Google Mobile Ads (AdMob) Unity SDK: banner, interstitial and rewarded video as PluginNewAdmob uses them.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+	public static class MobileAds
+	{
+		public static void Initialize(string appId) { }
+	}
+
+	public class AdRequest
+	{
+		public class Builder
+		{
+			public AdRequest Build() { return new AdRequest(); }
+		}
+	}
+
+	public class AdSize
+	{
+		public static readonly AdSize SmartBanner = new AdSize();
+	}
+
+	public enum AdPosition { Top, Bottom }
+
+	public class AdFailedToLoadEventArgs : EventArgs
+	{
+		public string Message;
+	}
+
+	public class Reward : EventArgs
+	{
+		public string Type;
+		public double Amount;
+	}
+
+	public class BannerView
+	{
+		readonly string adUnitId;
+
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+		{
+			this.adUnitId = adUnitId;
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			Engine.Post(() => { if (!AdNetworks.FailAll) AdNetworks.Shows("AdMob", "banner " + adUnitId); });
+		}
+	}
+
+	public class InterstitialAd
+	{
+		readonly string adUnitId;
+		bool loaded;
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+		public InterstitialAd(string adUnitId)
+		{
+			this.adUnitId = adUnitId;
+		}
+
+		public void LoadAd(AdRequest request)
+		{
+			Engine.Post(() =>
+			{
+				loaded = !AdNetworks.FailAll;
+				if (loaded)
+				{
+					if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+				}
+				else if (OnAdFailedToLoad != null)
+					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+			});
+		}
+
+		public bool IsLoaded() { return loaded && !AdNetworks.FailAll; }
+
+		public void Show()
+		{
+			if (!IsLoaded())
+				return;
+			loaded = false;
+			AdNetworks.Shows("AdMob", "interstitial " + adUnitId);
+			Engine.Post(() =>
+			{
+				if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+			});
+		}
+	}
+
+	public class RewardBasedVideoAd
+	{
+		public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+		string adUnitId;
+		bool loaded;
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<Reward> OnAdRewarded;
+
+		RewardBasedVideoAd() { }
+
+		public void LoadAd(AdRequest request, string adUnitId)
+		{
+			this.adUnitId = adUnitId;
+			Engine.Post(() =>
+			{
+				loaded = !AdNetworks.FailAll;
+				if (loaded)
+				{
+					if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+				}
+				else if (OnAdFailedToLoad != null)
+					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+			});
+		}
+
+		public bool IsLoaded() { return loaded && !AdNetworks.FailAll; }
+
+		public void Show()
+		{
+			if (!IsLoaded())
+				return;
+			loaded = false;
+			AdNetworks.Shows("AdMob", "rewarded video " + adUnitId);
+			Engine.Post(() =>
+			{
+				if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+				if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
+				if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+			});
+		}
+	}
+}
