@@ -4,6 +4,8 @@ using UnityEngine;
 public static class Prefabs
 {
 	public static GameObject SignIn, Music;
+	// Built by the menu's registration (Scenes/Menu.cs); the map and car screens hold them too.
+	public static GameObject Store, Personal, Setting, Quit, Help;
 
 	public static void Build ()
 	{

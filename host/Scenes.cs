@@ -11,7 +11,19 @@ public static partial class Scenes
 		Prefabs.Build ();
 		Engine.RegisterScene ("Welcome", Welcome);
 		Engine.RegisterScene ("MainScene", MainScene);
+		RegisterMenu ();
+		RegisterMap ();
+		RegisterCar ();
+		RegisterRace ();
+		RegisterTest ();
 	}
+
+	// Each area of the game registers its scenes and prefabs in its own file under Scenes/.
+	static partial void RegisterMenu ();
+	static partial void RegisterMap ();
+	static partial void RegisterCar ();
+	static partial void RegisterRace ();
+	static partial void RegisterTest ();
 
 	/// <summary>Activates a built root: its scripts wake as a loaded scene's do.</summary>
 	public static T Open<T> (T root) where T : Component
