@@ -48,6 +48,20 @@ public class RaceManager : MonoBehaviour
 
 	private const float STANDINGS_INTERVAL = 0.2f;
 
+	// the grid: the first car this far behind the start point, each next one further, in two lanes
+	private const float GRID_FIRST = 4f;
+
+	private const float GRID_SPACE = 5f;
+
+	private const float GRID_LANE = 2.5f;
+
+	private GameObject lapPlane;
+
+	private WMCar.Route route;
+
+	// each car's side of the lap plane at the last count
+	private float[] planeSides;
+
 	private float standingsTime;
 
 	public static void InitializeSystem()
@@ -98,6 +112,17 @@ public class RaceManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The length of a lap.
+	/// </summary>
+	public float LapLength
+	{
+		get
+		{
+			return this.route.length;
+		}
+	}
+
 	public RaceStatus Status
 	{
 		get
@@ -133,13 +158,21 @@ public class RaceManager : MonoBehaviour
 
 	/// <summary>
 	/// Called by RaceResource with the track and the sound controller it made. The race camera
-	/// (tagged MainCamera) is already up.
+	/// (tagged MainCamera) is already up. The level's direction picks the route and its lap plane,
+	/// under which the start point sits; the cars line up behind it, the hero at heroPosition.
 	/// </summary>
 	public void Setup(RaceResource res, SoundController sound)
 	{
 		instance = this;
 		this.resource = res;
 		this.sound = sound;
+		bool positive = levelConfig.direction != RaceConfig.RoadDirection.Reverse;
+		this.lapPlane = positive ? res.lapPlane : res.lapPlaneReverse;
+		GameObject other = positive ? res.lapPlaneReverse : res.lapPlane;
+		if (other != null && other != this.lapPlane)
+		{
+			other.SetActive(false);
+		}
 		StartPointItem start = res.GetComponentInChildren<StartPointItem>();
 		this.startPoint = (start != null) ? start.transform : res.transform;
 		GameObject camera = GameObject.FindGameObjectWithTag("MainCamera");
@@ -148,9 +181,39 @@ public class RaceManager : MonoBehaviour
 			this.carCamera = camera.GetComponent<CarCamera>();
 			this.carCamera.Setup(res);
 		}
-		// race behaviour: race issue (build the cars from CarFacotry with
-		// MaterialFactory.SetupForRace, a WMCar and RaceRegister each, the hero at heroPosition;
-		// sound.car, raceUI.Setup, then the status items and SwitchStatus (RaceStatus.Preview))
+		Transform container = positive ? res.waypointContainer : res.waypointContainerReverse;
+		this.route = new WMCar.Route(container.GetComponentsInChildren<WayPointItem>(), this.lapPlane.transform.position);
+		// the start point's race distance, within half a lap of the lap plane
+		float grid = Mathf.Repeat(this.route.Project(this.startPoint.position) - this.route.start + this.route.length * 1.5f, this.route.length) - this.route.length / 2;
+		int count = GetPlayerCount();
+		heroVehicle.isHero = true;
+		this.cars = new WMCar[count];
+		for (int i = 0, ai = 0; i < count; i++)
+		{
+			bool hero = i == heroPosition;
+			RaceConfig.VehicleInfo vehicle = hero ? heroVehicle : levelConfig.AIs[ai++];
+			GameObject go = CarFacotry.CreateCar(string.IsNullOrEmpty(vehicle.nameVehicle) ? vehicle.id.ToString() : vehicle.nameVehicle, this.startPoint.position, this.startPoint.rotation);
+			if (vehicle.carPaintInfo != null)
+			{
+				MaterialFactory.SetupForRace(go, vehicle.carPaintInfo, hero);
+			}
+			WMCar car = go.GetComponent<WMCar>() ?? go.AddComponent<WMCar>();
+			car.Setup(vehicle, hero);
+			// two columns, a car length apart
+			car.Place(this.route, grid - GRID_FIRST - GRID_SPACE * i, (i % 2 == 0) ? -GRID_LANE : GRID_LANE);
+			this.cars[i] = car;
+		}
+		this.racer = this.cars[heroPosition];
+		this.sound.car = this.racer;
+		this.raceUI.Setup(this);
+		this.raceUI.HideRacingWindow();
+		this.statusItems = new RaceStatusItem[5];
+		this.statusItems[(int)RaceStatus.Preview] = new RaceStatusPreview(this, RaceStatus.Ready);
+		this.statusItems[(int)RaceStatus.Ready] = new RaceStatusCountDown(this, RaceStatus.Racing);
+		this.statusItems[(int)RaceStatus.Racing] = new RaceStatusRaceing(this, RaceStatus.Stoped);
+		this.statusItems[(int)RaceStatus.Paused] = new RaceStatusPaused(this, RaceStatus.Racing);
+		this.statusItems[(int)RaceStatus.Stoped] = new RaceStatusStoped(this, RaceStatus.Stoped);
+		this.SwitchStatus(RaceStatus.Preview);
 	}
 
 	/// <summary>
@@ -231,12 +294,62 @@ public class RaceManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Counts the cars' crossings of the lap plane.
+	/// Counts the cars' crossings of the lap plane: forward (along the plane's forward) adds one,
+	/// backward takes one away. The first call only notes which side each car is on. A new lap of
+	/// the hero goes to the HUD and the track (the coins come back); the hero's finish ends the
+	/// race, and the cars still racing are finished by their pace.
 	/// </summary>
 	public void UpdateLapPlane()
 	{
-		// race behaviour: race issue (RaceRegister.CheckFinished, raceUI.NewLap, Resource.NewLap,
-		// the hero's finish stops the race and ForceFinished for the others)
+		if (this.cars == null)
+		{
+			return;
+		}
+		Transform plane = this.lapPlane.transform;
+		bool first = this.planeSides == null;
+		if (first)
+		{
+			this.planeSides = new float[this.cars.Length];
+		}
+		bool heroFinished = false;
+		for (int i = 0; i < this.cars.Length; i++)
+		{
+			Vector3 d = this.cars[i].carTransform.position - plane.position;
+			float side = Vector3.Dot(d, plane.forward), last = this.planeSides[i];
+			this.planeSides[i] = side;
+			RaceRegister reg = this.cars[i].register;
+			if (first || reg.finished || Mathf.Abs(Vector3.Dot(d, plane.right)) > this.RoadWidth)
+			{
+				continue;
+			}
+			int direction = (last < 0 && side >= 0) ? 1 : ((last >= 0 && side < 0) ? -1 : 0);
+			if (direction == 0)
+			{
+				continue;
+			}
+			RaceRegister.LapStatus lap = reg.CheckFinished(direction);
+			if (i != heroPosition)
+			{
+				continue;
+			}
+			if (lap == RaceRegister.LapStatus.NewLap)
+			{
+				this.raceUI.NewLap(reg.currentLap);
+				this.resource.NewLap();
+			}
+			else if (lap == RaceRegister.LapStatus.Finished)
+			{
+				heroFinished = true;
+			}
+		}
+		if (heroFinished)
+		{
+			foreach (WMCar car in this.cars)
+			{
+				car.register.ForceFinished(this.route.length);
+			}
+			this.SwitchStatus(RaceStatus.Stoped);
+		}
 	}
 
 	/// <summary>
@@ -255,8 +368,13 @@ public class RaceManager : MonoBehaviour
 		return registers;
 	}
 
+	/// <summary>
+	/// Leaving the race (quit, restart) gives the time and the sleep mode back.
+	/// </summary>
 	void OnDestroy()
 	{
+		this.ResumeTheTime();
+		this.RestoreSleepMode();
 		if (instance == this)
 		{
 			instance = null;

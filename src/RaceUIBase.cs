@@ -138,6 +138,12 @@ public class RaceUIBase : MonoBehaviour, EventListen2Setting.SettingChangedListe
 		{
 			return;
 		}
+		// the back key pauses
+		if (Input.GetKeyUp(KeyCode.Escape))
+		{
+			this.PauseRace();
+			return;
+		}
 		this.carSteer = 0;
 		this.softBrake = false;
 		this.handBrake = false;
