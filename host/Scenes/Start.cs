@@ -18,6 +18,11 @@ public static partial class Scenes
 		menu.txtHeroName.tag = "HeroName";
 		menu.picIconName.tag = "HeroIcon";
 		menu.prefabViewSignIn = Prefabs.SignIn;
+		menu.prefabDialogQuit = Prefabs.Quit;
+		menu.helpPrefab = Prefabs.Help;
+		menu.settingPrefab = Prefabs.Setting;
+		menu.dialogStorePrefab = Prefabs.Store;
+		menu.viewPersonalPrefab = Prefabs.Personal;
 		Open (menu);
 	}
 }
