@@ -5,6 +5,7 @@ public class PluginChartBoost : MadPlugin
 {
 		
 	private bool isInitialized = false;
+	private MadEventHandler madEventHandler;
 
 	public bool HasInterstitial ()
 	{
@@ -51,6 +52,7 @@ public class PluginChartBoost : MadPlugin
 	public void ShowVideo (MadEventHandler handler)
 	{
 		UnityEngine.Debug.Log ("CB ShowVideo");
+		madEventHandler = handler;
 		ChartboostSDK.Chartboost.showRewardedVideo(ChartboostSDK.CBLocation.Default);
 	}
 
@@ -114,6 +116,9 @@ public class PluginChartBoost : MadPlugin
 	void didCompleteRewardedVideo (ChartboostSDK.CBLocation arg1, int arg2)
 	{
 		UnityEngine.Debug.Log ("CB didCompleteRewardedVideo");
+		if (madEventHandler != null) {
+			madEventHandler.OnAdRewarded ();
+		}
 	}
 
 	bool shouldDisplayRewardedVideo (ChartboostSDK.CBLocation arg)
