@@ -716,6 +716,7 @@ public class EventListen2Car : MonoBehaviour, MadEventHandler
         }
 
         ShowModifyButton(false, false);
+        panPaintAll.SetActive(!Constant.IsUnlockPaintAll);
 
         CarInfo carInfo = GetCarInfo(showIndex);
 
@@ -1305,6 +1306,7 @@ public class EventListen2Car : MonoBehaviour, MadEventHandler
         }
 
         CarInfo carInfo = GetCarInfo(showIndex);
+        PayLogic.UnlockCar(carInfo);
 
         panLock.SetActive(false);
         ShowModifyButton(true, true);

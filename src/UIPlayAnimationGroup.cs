@@ -498,7 +498,9 @@ public class EventListen2ViewUpgrade : MonoBehaviour
 				} else {
 						// Unlike the other two upgrades, a shortfall here goes to
 						// PayConstant.PayWithCoin instead of ShowChargeDialog.
-						PayConstant.PayWithCoin (null, coin2Pay, null, 0);					
+						// After a bought pack, the price PayWithCoin took is put back and the upgrade
+						// runs again, paying it itself.
+						PayConstant.PayWithCoin (null, coin2Pay, (paid, code, data) => { if (paid) { PayConstant.AddCoin2Bank (coin2Pay); UpControl (button); } }, 0);					
 				}
 		}
 	

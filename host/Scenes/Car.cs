@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>The car select screen and garage (CarSelScene), its prefabs and the car models.</summary>
+public static partial class Scenes
+{
+	static partial void RegisterCar ()
+	{
+		GameObject[] cars = CarPrefabs ();
+		GameObject item = Builder.Prefab<EventListen2ItemCarPaint> ("ItemCarPaint", null, i => {
+			i.gameObject.AddComponent<UIButton> ();
+			UIToggle toggle = i.gameObject.AddComponent<UIToggle> ();
+			toggle.group = 7;
+			toggle.onChange.Add (new EventDelegate (i, "OnChange"));
+		});
+		GameObject upgrade = Builder.Prefab<EventListen2ViewUpgrade> ("ViewUpgrade", "ViewUpgrade", v => {
+			v.btnUpMaxVelocity = CarButton (v.transform, "btnUpMaxVelocity", "");
+			v.btnUpAcceleration = CarButton (v.transform, "btnUpAcceleration", "");
+			v.btnUpControl = CarButton (v.transform, "btnUpControl", "");
+			foreach (string stat in new[] { "MaxVelocity", "Acceleration", "Control" }) {
+				GameObject bars = Builder.Obj ("panProgress" + stat, v.transform);
+				Builder.Many<UITexture> (bars.transform, "Bar", 6);
+				typeof(EventListen2ViewUpgrade).GetField ("panProgress" + stat).SetValue (v, bars);
+				GameObject max = Builder.Obj ("labelMax" + stat, v.transform);
+				max.SetActive (false);
+				typeof(EventListen2ViewUpgrade).GetField ("labelMax" + stat).SetValue (v, max);
+			}
+		});
+		GameObject objPay = Builder.Prefab<PayScript> ("ObjPay", "ObjPay");
+		Engine.RegisterPrefab ("Prefabs/UI/ObjPay", objPay);
+		Engine.RegisterScene ("CarSelScene", () => CarSelScene (cars, item, upgrade));
+	}
+
+	/// <summary>
+	/// A model for each car of CarData, registered under Prefabs/Vehicles/ where CarFacotry loads it: a
+	/// Body with base, glass, colour and decal materials, the lights and wheels CarLightRotation looks
+	/// for, and the blob shadow.
+	/// </summary>
+	public static GameObject[] CarPrefabs ()
+	{
+		List<GameObject> cars = new List<GameObject> ();
+		foreach (string line in ((TextAsset)Resources.Load ("CarData")).text.Split ('\n')) {
+			string id = line.Split (',') [0];
+			if (id == "") {
+				continue;
+			}
+			cars.Add (Builder.Prefab (id, null, car => {
+				Renderer body = Builder.Add<MeshRenderer> (car.transform, "Body");
+				body.sharedMaterials = Array.ConvertAll (new[] { "Base", "Glass", "Color", "Img" }, m => new Material (Shader.Find ("Diffuse")) { name = id + "_" + m });
+				foreach (string part in new[] { "LightF1", "LightF2", "LightR1", "LightR2" }) {
+					Builder.Add<MeshRenderer> (car.transform, part).material = new Material (Shader.Find ("Particles/Additive"));
+				}
+				Builder.Objs (car.transform, "WheelF", 2);
+				Builder.Objs (car.transform, "WheelR", 2);
+				Builder.Add<BlobShadowController> (car.transform, "BlobShadow");
+			}));
+			Engine.RegisterPrefab ("Prefabs/Vehicles/" + id, cars [cars.Count - 1]);
+		}
+		return cars.ToArray ();
+	}
+
+	/// <summary>A button as the car screen's are made: collider, press scale, click sound, its label.</summary>
+	static GameObject CarButton (Transform parent, string name, string text = null)
+	{
+		GameObject b = Builder.Button (parent, name, text);
+		b.AddComponent<UIButtonScale> ();
+		b.AddComponent<UIPlaySound> ();
+		return b;
+	}
+
+	static void CarSelScene (GameObject[] cars, GameObject item, GameObject upgrade)
+	{
+		Mad ();
+		Open (Builder.Make<AudioControl> ("Music", null, null, a => a.soundBackgroundPrefab = Prefabs.Music));
+		EventListen2Car car = Builder.Make<EventListen2Car> ("UIRoot", null, "UIRoot", c => {
+			Transform t = c.transform;
+			c.hudCamera = Builder.Obj ("hudCamera", t);
+			c.hudCamera.AddComponent<Camera> ();
+			c.mainCamera = Builder.Obj ("mainCamera", t, "MainCamera");
+			c.lightCamera = Builder.Obj ("lightCamera", t);
+			c.carView = Builder.Obj ("carView", t);
+			c.carShow = Builder.Obj ("carShow", c.carView.transform);
+			c.showCar = Builder.Obj ("showCar", c.carShow.transform);
+			RotateWithMouse rotate = c.carShow.AddComponent<RotateWithMouse> ();
+			rotate.carCamera = c.mainCamera.AddComponent<Camera> ();
+			rotate.lightCamera = c.lightCamera.AddComponent<Camera> ();
+			rotate.carScript = c;
+			foreach (string name in new[] { "btnUpgrade", "btnChangePaint", "btnPersonal", "btnCharge", "btnFreeCoin", "btnCollider" }) {
+				typeof(EventListen2Car).GetField (name).SetValue (c, CarButton (t, name));
+			}
+			c.btnStart = CarButton (t, "btnStart", "Start");
+			c.btnBack = CarButton (t, "btnBack");
+			Builder.Add<UISprite> (c.btnBack.transform, "Background").spriteName = "btn_back";
+			c.btnBuyPaint = CarButton (t, "btnBuyPaint", "");
+			Builder.Add<UITexture> (c.btnBuyPaint.transform, "iconCoin");
+			c.btnBuyPaint.SetActive (false);
+			c.panPaintAll = Builder.Obj ("panPaintAll", t);
+			c.panPaintAll.SetActive (false);
+			c.btnPaintAll1 = CarButton (c.panPaintAll.transform, "btnPaintAll1", "Unlock all");
+			c.panSelCar = Builder.Obj ("panSelCar", t);
+			c.btnCarSelPre = CarButton (c.panSelCar.transform, "btnCarSelPre");
+			c.btnCarSelNext = CarButton (c.panSelCar.transform, "btnCarSelNext");
+			c.panLock = Builder.Obj ("panLock", t);
+			c.btnLocked = CarButton (c.panLock.transform, "btnLocked");
+			c.btnUnlock = CarButton (c.panLock.transform, "btnUnlock");
+			c.iconCoin = Builder.Obj ("iconCoin", c.btnUnlock.transform);
+			c.txtMoneyNeed = Builder.Add<UILabel> (c.btnUnlock.transform, "txtMoneyNeed");
+			c.panLevel = Builder.Obj ("panLevel", t);
+			c.texSelLevel = Builder.Add<UILabel> (c.panLevel.transform, "texSelLevel");
+			c.iconCar = Builder.Add<UISprite> (c.panLevel.transform, "iconCar");
+			c.txtCar = Builder.Add<UILabel> (c.panLevel.transform, "txtCar");
+			c.panPayStart = Builder.Obj ("panPayStart", t);
+			c.txtPay = Builder.Add<UILabel> (c.panPayStart.transform, "txtPay");
+			c.progressNew = new UISprite[3];
+			string[] stats = { "MaxVelocity", "Acceleration", "Control" };
+			for (int i = 0; i < 3; i++) {
+				UISlider slider = Builder.Add<UISlider> (t, "Slider" + stats [i]);
+				slider.tag = "Slider" + stats [i];
+				c.progressNew [i] = Builder.Add<UISprite> (slider.transform, "ForegroundNew");
+				c.progressNew [i].width = 0;
+				UILabel value = Builder.Add<UILabel> (t, "Val" + stats [i]);
+				value.tag = "Val" + stats [i];
+				typeof(EventListen2Car).GetField (new[] { "maxVelocityProgress", "accelerationProgress", "controllabilityProgress" } [i]).SetValue (c, slider);
+				typeof(EventListen2Car).GetField (new[] { "maxVelocitVal", "accelerationVal", "controllabilityVal" } [i]).SetValue (c, value);
+			}
+			// The coin animation: its clip's events light the particles and then enter the race.
+			c.imgCoinCopy = Builder.Obj ("imgCoinCopy", t);
+			c.imgCoinCopy.SetActive (false);
+			c.imgCoinCopy.AddComponent<AudioSource> ().playOnAwake = false;
+			ImgCoinAnimation coins = c.imgCoinCopy.AddComponent<ImgCoinAnimation> ();
+			coins.panPayStart = c.panPayStart;
+			coins.lightbeams = Builder.Add<ParticleRenderer> (c.imgCoinCopy.transform, "lightbeams").gameObject;
+			coins.lightbeams2 = Builder.Add<ParticleRenderer> (c.imgCoinCopy.transform, "lightbeams2").gameObject;
+			coins.lightbeams.renderer.enabled = coins.lightbeams2.renderer.enabled = false;
+			coins.coinUse_light = Builder.Obj ("coinUse_light", c.imgCoinCopy.transform);
+			coins.coinUse_light.SetActive (false);
+			Animation anim = c.imgCoinCopy.AddComponent<Animation> ();
+			anim.enabled = false;
+			anim.clip = new AnimationClip { name = "CoinUse" };
+			anim.clip.AddEvent (new AnimationEvent { time = 0.5f, functionName = "ShowParticle" });
+			anim.clip.AddEvent (new AnimationEvent { time = 1.2f, functionName = "AnimationPanPayStart" });
+			c.dialogStorePrefab = Prefabs.Store;
+			c.viewPersonalPrefab = Prefabs.Personal;
+			c.viewUpgradePrefab = upgrade;
+			c.itemCarPaintPrefab = item;
+			c.carPrefabList = cars;
+		});
+		car.txtCoinCount.tag = "TxtCoinCount";
+		Open (car);
+	}
+}
