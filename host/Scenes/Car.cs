@@ -18,14 +18,9 @@ public static partial class Scenes
 			v.btnUpMaxVelocity = CarButton (v.transform, "btnUpMaxVelocity", "");
 			v.btnUpAcceleration = CarButton (v.transform, "btnUpAcceleration", "");
 			v.btnUpControl = CarButton (v.transform, "btnUpControl", "");
-			foreach (string stat in new[] { "MaxVelocity", "Acceleration", "Control" }) {
-				GameObject bars = Builder.Obj ("panProgress" + stat, v.transform);
-				Builder.Many<UITexture> (bars.transform, "Bar", 6);
-				typeof(EventListen2ViewUpgrade).GetField ("panProgress" + stat).SetValue (v, bars);
-				GameObject max = Builder.Obj ("labelMax" + stat, v.transform);
-				max.SetActive (false);
-				typeof(EventListen2ViewUpgrade).GetField ("labelMax" + stat).SetValue (v, max);
-			}
+			UpgradeStat (v, "MaxVelocity", out v.panProgressMaxVelocity, out v.labelMaxMaxVelocity);
+			UpgradeStat (v, "Acceleration", out v.panProgressAcceleration, out v.labelMaxAcceleration);
+			UpgradeStat (v, "Control", out v.panProgressControl, out v.labelMaxControl);
 		});
 		GameObject objPay = Builder.Prefab<PayScript> ("ObjPay", "ObjPay");
 		Engine.RegisterPrefab ("Prefabs/UI/ObjPay", objPay);
@@ -60,6 +55,26 @@ public static partial class Scenes
 		return cars.ToArray ();
 	}
 
+	/// <summary>A stat's level bars (a frame and five levels) and its MAX label, hidden until the top level.</summary>
+	static void UpgradeStat (EventListen2ViewUpgrade v, string stat, out GameObject bars, out GameObject max)
+	{
+		bars = Builder.Obj ("panProgress" + stat, v.transform);
+		Builder.Many<UITexture> (bars.transform, "Bar", 6);
+		max = Builder.Obj ("labelMax" + stat, v.transform);
+		max.SetActive (false);
+	}
+
+	/// <summary>A stat's bar, tagged with the ForegroundNew sprite that previews an upgrade, and its value label.</summary>
+	static void CarStat (EventListen2Car c, int i, string stat, out UISlider slider, out UILabel value)
+	{
+		slider = Builder.Add<UISlider> (c.transform, "Slider" + stat);
+		slider.tag = "Slider" + stat;
+		c.progressNew [i] = Builder.Add<UISprite> (slider.transform, "ForegroundNew");
+		c.progressNew [i].width = 0;
+		value = Builder.Add<UILabel> (c.transform, "Val" + stat);
+		value.tag = "Val" + stat;
+	}
+
 	/// <summary>A button as the car screen's are made: collider, press scale, click sound, its label.</summary>
 	static GameObject CarButton (Transform parent, string name, string text = null)
 	{
@@ -86,9 +101,12 @@ public static partial class Scenes
 			rotate.carCamera = c.mainCamera.AddComponent<Camera> ();
 			rotate.lightCamera = c.lightCamera.AddComponent<Camera> ();
 			rotate.carScript = c;
-			foreach (string name in new[] { "btnUpgrade", "btnChangePaint", "btnPersonal", "btnCharge", "btnFreeCoin", "btnCollider" }) {
-				typeof(EventListen2Car).GetField (name).SetValue (c, CarButton (t, name));
-			}
+			c.btnUpgrade = CarButton (t, "btnUpgrade");
+			c.btnChangePaint = CarButton (t, "btnChangePaint");
+			c.btnPersonal = CarButton (t, "btnPersonal");
+			c.btnCharge = CarButton (t, "btnCharge");
+			c.btnFreeCoin = CarButton (t, "btnFreeCoin");
+			c.btnCollider = CarButton (t, "btnCollider");
 			c.btnStart = CarButton (t, "btnStart", "Start");
 			c.btnBack = CarButton (t, "btnBack");
 			Builder.Add<UISprite> (c.btnBack.transform, "Background").spriteName = "btn_back";
@@ -113,17 +131,9 @@ public static partial class Scenes
 			c.panPayStart = Builder.Obj ("panPayStart", t);
 			c.txtPay = Builder.Add<UILabel> (c.panPayStart.transform, "txtPay");
 			c.progressNew = new UISprite[3];
-			string[] stats = { "MaxVelocity", "Acceleration", "Control" };
-			for (int i = 0; i < 3; i++) {
-				UISlider slider = Builder.Add<UISlider> (t, "Slider" + stats [i]);
-				slider.tag = "Slider" + stats [i];
-				c.progressNew [i] = Builder.Add<UISprite> (slider.transform, "ForegroundNew");
-				c.progressNew [i].width = 0;
-				UILabel value = Builder.Add<UILabel> (t, "Val" + stats [i]);
-				value.tag = "Val" + stats [i];
-				typeof(EventListen2Car).GetField (new[] { "maxVelocityProgress", "accelerationProgress", "controllabilityProgress" } [i]).SetValue (c, slider);
-				typeof(EventListen2Car).GetField (new[] { "maxVelocitVal", "accelerationVal", "controllabilityVal" } [i]).SetValue (c, value);
-			}
+			CarStat (c, 0, "MaxVelocity", out c.maxVelocityProgress, out c.maxVelocitVal);
+			CarStat (c, 1, "Acceleration", out c.accelerationProgress, out c.accelerationVal);
+			CarStat (c, 2, "Control", out c.controllabilityProgress, out c.controllabilityVal);
 			// The coin animation: its clip's events light the particles and then enter the race.
 			c.imgCoinCopy = Builder.Obj ("imgCoinCopy", t);
 			c.imgCoinCopy.SetActive (false);
