@@ -196,6 +196,24 @@ public class CarTests : GameTest
 		Run ("wait 0.1");
 	}
 
+	[Theory]
+	[InlineData (false, "EVO3_1")]
+	[InlineData (true, "EVO3_3")]
+	public void APaintAtAMoneyPriceIsKeptOnlyWhenPaid (bool paid, string kept)
+	{
+		AndroidJavaObject.PayAnswersPaid = paid;
+		Garage ();
+		Run ("click btnChangePaint");
+		Pick (Find ("panPaints").GetComponentsInChildren<UIToggle> () [2]);
+		Run ("click btnBuyPaint");
+		Assert.Equal ("Purchase to pay [ffee64]1$[-]，click OK  to continue", Text ("txtMsg"));
+		Run ("click btnConfirm", "wait 1");
+		Assert.Equal (kept, RaceConfig.CarDictionary ["EVO3"].CarPaint);
+		Assert.Equal (paid ? 1 : 0, PlayerPrefs.GetInt ("paint_locked_EVO3_3"));
+		Assert.Equal (!paid, Active ("btnBuyPaint"));
+		NoErrors ();
+	}
+
 	[Fact]
 	public void UnlockingAllPaintsGoesToBillingAndUnpaidLeavesThemLocked ()
 	{
