@@ -101,7 +101,11 @@ public static class Shell
 			Console.WriteLine ("no button " + name);
 			return;
 		}
-		go.GetComponent<UIEventListener> ().onClick (go);
+		try {
+			go.GetComponent<UIEventListener> ().onClick (go);
+		} catch (Exception e) {
+			Engine.Report (e);	// Unity logs a handler's exception and carries on
+		}
 		Frames (1);
 	}
 

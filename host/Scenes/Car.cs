@@ -22,8 +22,6 @@ public static partial class Scenes
 			UpgradeStat (v, "Acceleration", out v.panProgressAcceleration, out v.labelMaxAcceleration);
 			UpgradeStat (v, "Control", out v.panProgressControl, out v.labelMaxControl);
 		});
-		GameObject objPay = Builder.Prefab<PayScript> ("ObjPay", "ObjPay");
-		Engine.RegisterPrefab ("Prefabs/UI/ObjPay", objPay);
 		Engine.RegisterScene ("CarSelScene", () => CarSelScene (cars, item, upgrade));
 	}
 

@@ -195,7 +195,7 @@ namespace UnityEngine
 			return null;
 		}
 		static void Guard(Action a) { try { a(); } catch (Exception e) { Report(e); } }
-		internal static void Report(Exception e) { Errors.Add(e); Console.Out.WriteLine("Exception: " + e); }
+		public static void Report(Exception e) { Errors.Add(e); Console.Out.WriteLine("Exception: " + e); }
 
 		static readonly Dictionary<string, Type> typeNames = new Dictionary<string, Type>();
 		internal static Type FindType(string name)
