@@ -456,7 +456,7 @@ public class WMCar : MonoBehaviour
 	{
 		float metres = this.carSpeedKM / 3.6f;
 		this.distance += metres * dt;
-		this.lane += this.steerInput * STEER_SPEED * Mathf.Clamp01(metres / 5f) * dt;
+		this.lane += Mathf.Clamp(this.steerInput, -1, 1) * STEER_SPEED * Mathf.Clamp01(metres / 5f) * dt;
 		Vector3 centre, forward;
 		float left, right;
 		this.route.Sample(this.distance, out centre, out forward, out left, out right);

@@ -14,7 +14,6 @@ public static partial class Scenes
 
 	static partial void RegisterRace ()
 	{
-		RaceCarPrefabs ();
 		coin = Builder.Prefab ("Coin", null, go => Builder.Obj ("Mesh", go.transform).AddComponent<MeshRenderer> ());
 		nitro = Builder.Prefab ("Nitro", null, go => go.AddComponent<MeshRenderer> ());
 		// made without the generic rule: the race itself sets their other fields (car, target, sound, cars)
@@ -45,25 +44,6 @@ public static partial class Scenes
 	static AudioClip Clip (string name, float length)
 	{
 		return new AudioClip { name = name, length = length };
-	}
-
-	/// <summary>A car for each VehicleID where CarFacotry looks, unless the car screen's are there.</summary>
-	static void RaceCarPrefabs ()
-	{
-		foreach (string id in System.Enum.GetNames (typeof(RaceConfig.VehicleID))) {
-			if (Resources.Load ("Prefabs/Vehicles/" + id) is GameObject) {
-				continue;
-			}
-			Engine.RegisterPrefab ("Prefabs/Vehicles/" + id, Builder.Prefab (id, null, go => {
-				Builder.Obj ("Body", go.transform).AddComponent<MeshRenderer> ().sharedMaterials = new[] {
-					new Material (Shader.Find ("Diffuse")) { name = "Base" },
-					new Material (Shader.Find ("Diffuse")) { name = "View_Glass_Dark" },
-					new Material (Shader.Find ("Diffuse")) { name = "View_Color_White" },
-					new Material (Shader.Find ("Diffuse")) { name = "View_Img_None" }
-				};
-				Builder.Obj ("Shadow", go.transform).AddComponent<BlobShadowController> ();
-			}));
-		}
 	}
 
 	static void RaceHud (RaceUI_NGUI ui)
