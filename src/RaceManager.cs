@@ -159,7 +159,8 @@ public class RaceManager : MonoBehaviour
 	/// <summary>
 	/// Called by RaceResource with the track and the sound controller it made. The race camera
 	/// (tagged MainCamera) is already up. The level's direction picks the route and its lap plane,
-	/// under which the start point sits; the cars line up behind it, the hero at heroPosition.
+	/// under which the start point sits; the cars line up behind it by slot, the last in front, the
+	/// hero at heroPosition.
 	/// </summary>
 	public void Setup(RaceResource res, SoundController sound)
 	{
@@ -199,8 +200,8 @@ public class RaceManager : MonoBehaviour
 			}
 			WMCar car = go.GetComponent<WMCar>() ?? go.AddComponent<WMCar>();
 			car.Setup(vehicle, hero);
-			// two columns, a car length apart
-			car.Place(this.route, grid - GRID_FIRST - GRID_SPACE * i, (i % 2 == 0) ? -GRID_LANE : GRID_LANE);
+			// two columns, a car length apart, the last slot in front
+			car.Place(this.route, grid - GRID_FIRST - GRID_SPACE * (count - 1 - i), (i % 2 == 0) ? -GRID_LANE : GRID_LANE);
 			this.cars[i] = car;
 		}
 		this.racer = this.cars[heroPosition];
@@ -242,14 +243,23 @@ public class RaceManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Time stands (preview, countdown, pause) and the race sounds with it.
+	/// </summary>
 	public void StopTheTime()
 	{
 		Time.timeScale = 0;
+		this.sound.OnPauseGame();
 	}
 
+	/// <summary>
+	/// Time runs again and the race sounds (the engine's first of all) play, as the sound setting
+	/// allows.
+	/// </summary>
 	public void ResumeTheTime()
 	{
 		Time.timeScale = 1;
+		this.sound.OnResumeGame();
 	}
 
 	public void ScreenNeverSleep()
@@ -373,7 +383,7 @@ public class RaceManager : MonoBehaviour
 	/// </summary>
 	void OnDestroy()
 	{
-		this.ResumeTheTime();
+		Time.timeScale = 1;
 		this.RestoreSleepMode();
 		if (instance == this)
 		{

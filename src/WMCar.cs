@@ -409,6 +409,7 @@ public class WMCar : MonoBehaviour
 		if (this.isHero && racing)
 		{
 			this.PickUp();
+			mgr.sound.Skid(this.handBrakeInput && this.carSpeedKM > 0, this.carSpeedKM / this.topSpeed);
 		}
 	}
 

@@ -61,6 +61,12 @@ public class RaceTests : GameTest
 		Assert.True (done ());
 	}
 
+	/// <summary>The engine's sound plays.</summary>
+	static bool EngineSounds ()
+	{
+		return Mgr.sound.GetComponents<AudioSource> ().Any (a => a.clip == Mgr.sound.engineSound && a.isPlaying);
+	}
+
 	static string Sprite (string name)
 	{
 		return Find (name).GetComponent<UISprite> ().spriteName;
@@ -94,6 +100,7 @@ public class RaceTests : GameTest
 		Assert.Equal ("1  lap", Text ("labelLapTotal"));
 		Assert.Equal ("3  ", Text ("labelPositionTotal"));
 		Assert.Equal ("RANK RACE", Text ("labelRaceMode"));
+		Assert.True (EngineSounds ());
 		Run ("wait 1");
 		// the rivals are near: the minimap shows them
 		Assert.Equal (2, Engine.SceneObjects.Count (g => g.name == "AIMarker(Clone)" && g.activeInHierarchy));
@@ -198,6 +205,8 @@ public class RaceTests : GameTest
 		Until (() => Hero.register.currentLap == 1);
 		Assert.Equal (5, Hero.register.coins);
 		Assert.Equal ("2 /", Text ("labelLap"));
+		// the place of N in a rank race, the time left in a time race
+		Assert.Equal (RaceManager.levelConfig.mode == RaceConfig.RaceMode.TimeAttack, Text ("labelPosition").Contains (":"));
 		Assert.Equal (Color.white, Find ("labelTime1").GetComponent<UILabel> ().color);
 		Assert.StartsWith ("2  00:00.", Text ("labelTime2"));
 		// a nitro bottle eaten comes back after a few seconds
@@ -219,6 +228,7 @@ public class RaceTests : GameTest
 		Run ("wait 2", "key Escape");
 		Assert.Equal (RaceStatus.Paused, Mgr.Status);
 		Assert.Null (Find ("RaceUI"));
+		Assert.False (EngineSounds ());
 		float distance = Hero.Distance;
 		Run ("wait 1");
 		Assert.Equal (distance, Hero.Distance);
