@@ -168,7 +168,7 @@ public class RaceTests : GameTest
 
 		Run ("touch 760 500 0.1");
 		Assert.Equal (0, GameSettings.ControlWay);
-		Assert.Equal ("btn_key", Sprite ("spriteSwitchInput"));
+		Assert.Equal ("btn_key", Sprite ("btnSwitchInput"));
 		Assert.Null (Find ("btnTurnLeft"));
 		lane = Hero.lane;
 		Run ("tilt 0.5", "wait 0.5", "tilt 0");
@@ -252,7 +252,7 @@ public class RaceTests : GameTest
 		Run ("click btnBack");
 		Assert.NotNull (Find ("btnContinue"));
 		Run ("click btnContinue");
-		Assert.Equal ("btn_key", Sprite ("spriteSwitchInput"));
+		Assert.Equal ("btn_key", Sprite ("btnSwitchInput"));
 		Assert.False (Mgr.sound.GetComponents<AudioSource> ().Any (a => a.isPlaying && a.clip != null && a.clip == Mgr.Resource.BackgroundMusic));
 
 		Run ("key Escape", "click btnRestart");

@@ -59,6 +59,7 @@ public static partial class Scenes
 		ui.objNitroFull = Builder.Add<UISprite> (t, "objNitroFull").gameObject;
 		ui.objNitroFull.GetComponent<UISprite> ().spriteName = "btn_n2o_full";
 		ui.objNitroFull.AddComponent<Bling> ().updateTime = 0.3f;
+		ui.objNitroFull.SetActive (false);
 		ui.objNitroFire = Builder.Add<UISprite> (t, "objNitroFire").gameObject;
 		ui.objNitroFire.AddComponent<Flash> ().spriteNames = new[] { "fire_1", "fire_2", "fire_3" };
 		ui.objWrongWay = Builder.Add<UISprite> (t, "objWrongWay").gameObject;
@@ -71,6 +72,7 @@ public static partial class Scenes
 		ui.btnBrakeRight = Touch (t, "btnBrakeRight", 620, 270, 160, 270);
 		ui.btnNitro = Touch (t, "btnNitro", 400, 380, 160, 160);
 		ui.btnSwitchInput = Touch (t, "btnSwitchInput", 720, 0, 80, 80);
+		ui.spriteSwitchInput = ui.btnSwitchInput.target.GetComponent<UISprite> ();
 		ui.btnCamera = Touch (t, "btnCamera", 800, 0, 80, 80);
 		ui.btnPause = Touch (t, "btnPause", 880, 0, 80, 80);
 		ui.btnResetCar = Touch (t, "btnResetCar", 400, 200, 160, 100);
