@@ -187,6 +187,7 @@ public class RaceManager : MonoBehaviour
 		// the start point's race distance, within half a lap of the lap plane
 		float grid = Mathf.Repeat(this.route.Project(this.startPoint.position) - this.route.start + this.route.length * 1.5f, this.route.length) - this.route.length / 2;
 		int count = GetPlayerCount();
+		// the result dialog knows the hero by this flag (the test scene's vehicles come without it)
 		heroVehicle.isHero = true;
 		this.cars = new WMCar[count];
 		for (int i = 0, ai = 0; i < count; i++)

@@ -249,7 +249,7 @@ public class WMCar : MonoBehaviour
 		this.engineData = vehicle.engineData;
 		this.topSpeed = (this.engineData != null) ? this.engineData.maxSpeed : vehicle.topSpeed;
 		// km/h a second: from the engine's acceleration factor, else from the 0-100 time
-		this.acceleration = (this.engineData != null) ? ACCELERATION * Mathf.Clamp(this.engineData.acceleration, 0.5f, 2f) : 100f / Mathf.Max(vehicle.accelTime, 1f);
+		this.acceleration = (this.engineData != null) ? ACCELERATION * this.engineData.acceleration : 100f / Mathf.Max(vehicle.accelTime, 1f);
 		this.register = new RaceRegister(vehicle);
 		this.Reset();
 	}
