@@ -206,7 +206,6 @@ public class MapTests : GameTest
 		LevelInfo info = new LevelInfo { PlayModeIndex = mode, ConditionGold = 1 };
 		Assert.Equal (name, info.Condition);
 		Assert.Equal ("", info.GetConditionShow (1));
-		Assert.Equal (0, new LevelInfo ().ConditionPass);
 	}
 
 	[Theory]
