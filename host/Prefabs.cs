@@ -31,7 +31,10 @@ public static class Prefabs
 			d.btnCancel = Builder.Button (d.transform, "btnCancel");
 			d.btnClose = Builder.Button (d.transform, "btnClose");
 			d.txtBtn1 = Builder.Add<UILabel> (d.btnConfirm.transform, "txtBtn1");
+			d.txtBtn1.text = "OK";
 			d.txtBtn2 = Builder.Add<UILabel> (d.btnCancel.transform, "txtBtn2");
+			d.txtBtn2.text = "Cancel";
 		}));
+		Engine.RegisterPrefab ("Prefabs/UI/ObjPay", Builder.Prefab<PayScript> ("ObjPay", "ObjPay"));
 	}
 }

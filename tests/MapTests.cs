@@ -145,9 +145,6 @@ public class MapTests : GameTest
 	public void ContinueGoesThroughTheLoadingScreenToTheCarSelect ()
 	{
 		Menu ();
-		// The car select is built in another branch; here an empty scene stands for it.
-		Engine.RegisterScene ("CarSelScene", () => {
-		});
 		Run ("click btnStoryMode", "wait 1", "click btnContinue", "wait 0.5");
 		Assert.Equal ("LoadingScene", Application.loadedLevelName);
 		UILabel tip = Find ("txtTip").GetComponent<UILabel> (), progress = Find ("txtProgress").GetComponent<UILabel> ();

@@ -22,7 +22,6 @@ public static partial class Scenes
 		});
 		itemPlayer = Builder.Prefab<EventListen2ItemPlayer> ("ItemPlayer", null, p => p.gameObject.AddComponent<UIPanel> ());
 		// The same pay object as the menu's (Scenes/Menu.cs in the menu branch); one is enough once merged.
-		Engine.RegisterPrefab ("Prefabs/UI/ObjPay", Builder.Prefab<PayScript> ("ObjPay", "ObjPay"));
 		Engine.RegisterScene ("MapSelScene", MapSelScene);
 		Engine.RegisterScene ("LoadingScene", LoadingScene);
 	}

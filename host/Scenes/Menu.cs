@@ -40,6 +40,5 @@ public static partial class Scenes
 		});
 		Prefabs.Quit = Builder.Prefab<EventListen2DialogQuit> ("DialogQuit", "DialogQuit");
 		Prefabs.Help = Builder.Prefab<EventListen2Help> ("ViewHelp", "ViewHelp");
-		Engine.RegisterPrefab ("Prefabs/UI/ObjPay", Builder.Prefab<PayScript> ("ObjPay", "ObjPay"));
 	}
 }
