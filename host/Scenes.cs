@@ -38,6 +38,21 @@ public static partial class Scenes
 		Builder.Make<Mad> ("Mad").gameObject.SetActive (true);
 	}
 
+	/// <summary>What every menu screen holds: the ad manager and the music object.</summary>
+	public static void Screen ()
+	{
+		Mad ();
+		Open (Builder.Make<AudioControl> ("Music", null, null, a => a.soundBackgroundPrefab = Prefabs.Music));
+	}
+
+	/// <summary>The labels the dialogs update by tag: coins, hero name and icon.</summary>
+	public static void HeroTags (UILabel coins, UILabel name, UISprite icon)
+	{
+		coins.tag = "TxtCoinCount";
+		name.tag = "HeroName";
+		icon.tag = "HeroIcon";
+	}
+
 	/// <summary>The NGUI root with its camera, tagged as the dialogs look for it.</summary>
 	public static Transform UIRoot<T> (out T script) where T : Component
 	{

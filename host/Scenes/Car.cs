@@ -84,8 +84,7 @@ public static partial class Scenes
 
 	static void CarSelScene (GameObject[] cars, GameObject item, GameObject upgrade)
 	{
-		Mad ();
-		Open (Builder.Make<AudioControl> ("Music", null, null, a => a.soundBackgroundPrefab = Prefabs.Music));
+		Screen ();
 		EventListen2Car car = Builder.Make<EventListen2Car> ("UIRoot", null, "UIRoot", c => {
 			Transform t = c.transform;
 			c.hudCamera = Builder.Obj ("hudCamera", t);
@@ -154,7 +153,7 @@ public static partial class Scenes
 			c.itemCarPaintPrefab = item;
 			c.carPrefabList = cars;
 		});
-		car.txtCoinCount.tag = "TxtCoinCount";
+		HeroTags (car.txtCoinCount, car.txtHeroName, car.picIconName);
 		Open (car);
 	}
 }

@@ -28,13 +28,10 @@ public static partial class Scenes
 
 	static void MapSelScene ()
 	{
-		Mad ();
-		Open (Builder.Make<AudioControl> ("Music", null, null, a => a.soundBackgroundPrefab = Prefabs.Music));
+		Screen ();
 		EventListen2Map map;
 		UIRoot (out map);
-		map.txtCoinCount.tag = "TxtCoinCount";
-		map.txtHeroName.tag = "HeroName";
-		map.picIconName.tag = "HeroIcon";
+		HeroTags (map.txtCoinCount, map.txtHeroName, map.picIconName);
 		map.btnContinue.AddComponent<UIButton> ();
 		map.btnContinue.AddComponent<UIButtonScale> ();
 		map.btnContinue.AddComponent<UIPlaySound> ();

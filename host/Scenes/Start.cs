@@ -10,13 +10,10 @@ public static partial class Scenes
 
 	static void MainScene ()
 	{
-		Mad ();
-		Open (Builder.Make<AudioControl> ("Music", null, null, a => a.soundBackgroundPrefab = Prefabs.Music));
+		Screen ();
 		EventListen2Main menu;
 		UIRoot (out menu);
-		menu.txtCoinCount.tag = "TxtCoinCount";
-		menu.txtHeroName.tag = "HeroName";
-		menu.picIconName.tag = "HeroIcon";
+		HeroTags (menu.txtCoinCount, menu.txtHeroName, menu.picIconName);
 		menu.prefabViewSignIn = Prefabs.SignIn;
 		menu.prefabDialogQuit = Prefabs.Quit;
 		menu.helpPrefab = Prefabs.Help;
