@@ -15,7 +15,7 @@ public static class Prefabs
 			go.AddComponent<AlwayAudio> ();
 		});
 		SignIn = Builder.Prefab<EventListen2ViewSignIn> ("ViewSignIn", "ViewSingIn", v => {
-			Builder.Button (v.transform, "btnSignIn", "Sign in");
+			v.btnSignIn = Builder.Button (v.transform, "btnSignIn", "Sign in");
 			v.coinList = Builder.Many<UILabel> (v.transform, "Coin", 7);
 			v.markList = Builder.Objs (v.transform, "Mark", 7, false);
 			v.backgroundList = Builder.Many<UISprite> (v.transform, "Background", 7);
