@@ -14,9 +14,9 @@ namespace ChartboostSDK
 		public override string ToString() { return name; }
 	}
 
-	public enum CBImpressionError { Internal, NoAdFound }
+	public enum CBImpressionError { NoAdFound = 1 }
 
-	public enum CBClickError { Internal }
+	public enum CBClickError { }
 
 	/// <summary>
 	/// The SDK starts on its first use and reports didInitialize on the next frame; a cache request

@@ -39,14 +39,6 @@ public class EventDelegate
 
 	public EventDelegate() { }
 
-	public EventDelegate(Callback call)
-	{
-		target = call.Target as MonoBehaviour;
-		methodName = call.Method.Name;
-		if (target == null)
-			callback = call;
-	}
-
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		this.target = target;

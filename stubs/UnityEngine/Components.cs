@@ -38,15 +38,10 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, object> p in source.props) props[p.Key] = p.Value;
 		}
 		internal override Object Duplicate() { return new Material(this); }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return Get<Texture>("_MainTex", null); } set { props["_MainTex"] = value; } }
 		public Vector2 mainTextureOffset { get { return Get("_MainTex#offset", Vector2.zero); } set { props["_MainTex#offset"] = value; } }
 		public Vector2 mainTextureScale { get { return Get("_MainTex#scale", Vector2.one); } set { props["_MainTex#scale"] = value; } }
 		T Get<T>(string key, T def) { object v; return props.TryGetValue(key, out v) && v is T t ? t : def; }
-		public void SetColor(string name, Color c) { props[name] = c; }
-		public Color GetColor(string name) { return Get(name, Color.white); }
-		public void SetFloat(string name, float f) { props[name] = f; }
-		public float GetFloat(string name) { return Get(name, 0f); }
 	}
 
 	public class AudioClip : Object
@@ -72,11 +67,6 @@ namespace UnityEngine
 			get { Instance(); return mats.Length > 0 ? mats[0] : null; }
 			set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; }
 		}
-		public Material[] materials
-		{
-			get { Instance(); return (Material[])mats.Clone(); }
-			set { mats = value == null ? new Material[0] : (Material[])value.Clone(); }
-		}
 		public Material sharedMaterial
 		{
 			get { return mats.Length > 0 ? mats[0] : null; }
@@ -93,7 +83,7 @@ namespace UnityEngine
 
 	public sealed class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public int cullingMask = -1;
 		public float[] layerCullDistances = new float[32];
 		// Unity 3's name for the far clip plane.
@@ -122,13 +112,12 @@ namespace UnityEngine
 
 	public sealed class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
 	}
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		[NonSerialized] bool playing;
 		[NonSerialized] float started, offset, oneShotEnd;
 		// A clip that is not looping stops when its length has passed (unscaled time).
@@ -156,22 +145,21 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 	}
 	public class BoxCollider : Collider
 	{
-		public Vector3 center, size = Vector3.one;
+		public Vector3 size = Vector3.one;
 	}
 
 	// No dynamics: the values are only kept.
 	public sealed class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
 		public bool isKinematic, useGravity = true;
 	}
 
 	// ---- legacy animation ----
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum WrapMode { Loop = 2 }
 	public sealed class AnimationEvent
 	{
 		public float time;
@@ -186,7 +174,6 @@ namespace UnityEngine
 		public float length { get { if (m_length >= 0) return m_length; float l = 0; foreach (AnimationEvent e in evs) l = Math.Max(l, e.time); return l; } set { m_length = value; } }
 		internal override Object Duplicate() { AnimationClip c = (AnimationClip)CloneShallow(); c.evs = new List<AnimationEvent>(evs); return c; }
 		public void AddEvent(AnimationEvent e) { evs.Add(e); evs.Sort((a, b) => a.time.CompareTo(b.time)); }
-		public AnimationEvent[] events { get { return evs.ToArray(); } }
 	}
 	public sealed class AnimationState
 	{
@@ -217,16 +204,6 @@ namespace UnityEngine
 			return states;
 		}
 		public AnimationState this[string name] { get { AnimationState s; return States().TryGetValue(name, out s) ? s : null; } }
-		public void AddClip(AnimationClip c, string newName)
-		{
-			if (c == null) return;
-			if (c.name != newName) { c = (AnimationClip)c.Duplicate(); c.name = newName; }
-			clips.RemoveAll(x => x != null && x.name == newName);
-			clips.Add(c);
-			states?.Remove(newName);
-		}
-		public bool isPlaying { get { foreach (AnimationState s in States().Values) if (s.enabled) return true; return false; } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
 		{
@@ -238,7 +215,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { if (states != null) foreach (AnimationState s in states.Values) s.enabled = false; Engine.animations.Remove(this); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.enabled = false; }
 		internal override void EngineEnable(bool on)
 		{
 			if (on) { if (playAutomatically && clip != null) Play(); }

@@ -25,7 +25,6 @@ namespace UnityEngine
 	{
 		internal bool done;
 		internal string level;
-		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
 	}
 
@@ -75,7 +74,6 @@ namespace UnityEngine
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly List<string> sceneOrder = new List<string>();
 		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		static List<Action> posted = new List<Action>();
 		// While a scene builder runs: the objects it makes (and older ones it adds components to) wake after it.
@@ -91,7 +89,6 @@ namespace UnityEngine
 		internal static double time, fixedTime;
 		internal static float timeScale = 1f, fixedDeltaTime = 0.02f;
 		internal static string loadedLevelName = "";
-		internal static int loadedLevel;
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		internal static Touch[] touches = new Touch[0];
 		/// <summary>Exceptions thrown by script methods (Unity logs them and goes on; so does this, printing them).</summary>
@@ -103,14 +100,14 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in scene.ToArray()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
 			scene.Clear(); behaviours.Clear(); pendingStart.Clear(); coroutines.Clear(); animations.Clear(); invokes.Clear();
-			pendingDestroy.Clear(); scenes.Clear(); sceneOrder.Clear(); prefabs.Clear(); posted.Clear(); Errors.Clear();
+			pendingDestroy.Clear(); scenes.Clear(); prefabs.Clear(); posted.Clear(); Errors.Clear();
 			deferred = null; deferredSet.Clear(); prefabDepth = 0; pendingLoad = null; quit = inGUI = inFixed = false; guiClick = null;
 			frame = 0; time = fixedTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f;
-			loadedLevelName = ""; loadedLevel = 0; keys.Clear(); touches = new Touch[0]; Acceleration = Vector3.zero;
+			loadedLevelName = ""; keys.Clear(); touches = new Touch[0]; Acceleration = Vector3.zero;
 			Resources.Clear(); Screen.sleepTimeout = SleepTimeout.SystemSetting; QualitySettings.level = 3;
 			PlayerPrefs.Load(prefsPath);
 		}
-		public static void RegisterScene(string name, Action build) { if (!scenes.ContainsKey(name)) sceneOrder.Add(name); scenes[name] = build; }
+		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 		public static void RegisterPrefab(string path, Object asset) { prefabs[path] = asset; }
 		/// <summary>Builds an asset (a prefab): objects made while build runs are not in the scene and get no lifecycle calls.</summary>
 		public static GameObject Prefab(string name, Action<GameObject> build)
@@ -126,7 +123,6 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] t) { touches = t ?? new Touch[0]; }
 		public static Vector3 Acceleration { get; set; }
 		public static void ClickGui(string label) { guiClick = label; }
-		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
 
 		/// <summary>One frame, in Unity's order.</summary>
 		public static void Step()
@@ -319,7 +315,6 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(op.level, out build)) { Debug.LogError("Level '" + op.level + "' couldn't be loaded"); op.done = true; return; }
 			foreach (GameObject go in scene.ToArray()) if (!go.destroyed && go.transform.parent == null && !go.dontDestroy) DestroyNow(go);
 			loadedLevelName = op.level;
-			loadedLevel = sceneOrder.IndexOf(op.level);
 			Build(build);
 			op.done = true;
 		}
@@ -418,8 +413,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { owner = b, name = name, time = time + Math.Max(0f, delay), rate = rate });
 		}
-		internal static void CancelInvoke(MonoBehaviour b, string name) { invokes.RemoveAll(i => i.owner == b && (name == null || i.name == name)); }
-		internal static bool IsInvoking(MonoBehaviour b, string name) { return invokes.Any(i => i.owner == b && (name == null || i.name == name)); }
 		static void RunInvokes()
 		{
 			foreach (Invocation i in invokes.ToArray())
@@ -620,17 +613,14 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return (float)(Engine.frame * (double)Engine.FrameTime); } }
 		public static int frameCount { get { return Engine.frame; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0f, value); } }
-		public static float fixedDeltaTime { get { return Engine.fixedDeltaTime; } set { Engine.fixedDeltaTime = Math.Max(0.0001f, value); } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, Android = 11 }
 
 	public static class Application
 	{
 		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
-		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-		public static void LoadLevel(int index) { Engine.RequestLoad(Engine.SceneName(index)); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
 		public static void Quit() { Engine.quit = true; }
 		public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }

@@ -14,25 +14,19 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278, Menu = 319
+		Escape = 27
 	}
 	// Keys, touches and tilt come from the host (Engine.PressKey, SetTouches, Acceleration); the mouse is never pressed.
 	public static class Input
 	{
 		public static bool multiTouchEnabled = true;
 		public static bool GetKey(KeyCode k) { return Engine.keys.Contains(k); }
-		public static bool GetKeyDown(KeyCode k) { return Engine.keys.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return Engine.keys.Contains(k); }
 		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static float GetAxis(string name) { return 0f; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
@@ -129,8 +123,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static bool HasKey(string key) { Ensure(); return store.ContainsKey(key); }
-		public static void DeleteKey(string key) { Ensure(); if (store.Remove(key)) Save(); }
-		public static void DeleteAll() { Ensure(); store.Clear(); Save(); }
 	}
 
 	public static class Resources
@@ -171,26 +163,19 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(message ?? "Null"); }
-		public static void LogWarning(object message) { Console.Out.WriteLine(message ?? "Null"); }
 		public static void LogError(object message) { Console.Out.WriteLine(message ?? "Null"); }
 	}
 
 	// ---- immediate-mode GUI: only the button the host clicks answers ----
 	public class GUIContent
 	{
-		public string text = "";
-		public GUIContent(string text) { this.text = text ?? ""; }
-	}
-	public static class GUIUtility
-	{
-		public static string systemCopyBuffer = "";
+		public GUIContent(string text) { }
 	}
 	public class TextEditor
 	{
 		public GUIContent content = new GUIContent("");
-		bool selected;
-		public void OnFocus() { selected = true; }
-		public void Copy() { if (selected) GUIUtility.systemCopyBuffer = content.text; }
+		public void OnFocus() { }
+		public void Copy() { }
 	}
 	public static class GUI
 	{
@@ -211,11 +196,9 @@ namespace UnityEngine
 	// No colliders exist here: every cast answers "no hit".
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit) { hit = new RaycastHit(); return false; }
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
 	}
 
 	public static class QualitySettings
@@ -224,6 +207,5 @@ namespace UnityEngine
 		const int Levels = 6;
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, Levels - 1); }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { SetQualityLevel(index); }
 	}
 }
