@@ -31,8 +31,6 @@ namespace GoogleMobileAds.Api
 
 	public class Reward : EventArgs
 	{
-		public string Type;
-		public double Amount;
 	}
 
 	public class BannerView
@@ -130,7 +128,7 @@ namespace GoogleMobileAds.Api
 			{
 				if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
 				if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
-				if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+				if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
 				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 			});
 		}

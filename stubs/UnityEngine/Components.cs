@@ -38,9 +38,9 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, object> p in source.props) props[p.Key] = p.Value;
 		}
 		internal override Object Duplicate() { return new Material(this); }
-		public Texture mainTexture { get { return Get<Texture>("_MainTex", null); } set { props["_MainTex"] = value; } }
+		public Texture mainTexture { set { props["_MainTex"] = value; } }
 		public Vector2 mainTextureOffset { get { return Get("_MainTex#offset", Vector2.zero); } set { props["_MainTex#offset"] = value; } }
-		public Vector2 mainTextureScale { get { return Get("_MainTex#scale", Vector2.one); } set { props["_MainTex#scale"] = value; } }
+		public Vector2 mainTextureScale { set { props["_MainTex#scale"] = value; } }
 		T Get<T>(string key, T def) { object v; return props.TryGetValue(key, out v) && v is T t ? t : def; }
 	}
 
@@ -87,7 +87,7 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public float[] layerCullDistances = new float[32];
 		// Unity 3's name for the far clip plane.
-		public float far { get { return farClipPlane; } set { farClipPlane = value; } }
+		public float far { set { farClipPlane = value; } }
 		float m_aspect = -1;
 		public float aspect { get { return m_aspect > 0 ? m_aspect : (float)Screen.width / Screen.height; } set { m_aspect = value; } }
 		// The enabled camera tagged MainCamera.
@@ -168,17 +168,15 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		internal List<AnimationEvent> evs = new List<AnimationEvent>();
-		float m_length = -1;
 		public WrapMode wrapMode;
-		// Unless set, a clip lasts until its last event.
-		public float length { get { if (m_length >= 0) return m_length; float l = 0; foreach (AnimationEvent e in evs) l = Math.Max(l, e.time); return l; } set { m_length = value; } }
+		// A clip lasts until its last event.
+		public float length { get { float l = 0; foreach (AnimationEvent e in evs) l = Math.Max(l, e.time); return l; } }
 		internal override Object Duplicate() { AnimationClip c = (AnimationClip)CloneShallow(); c.evs = new List<AnimationEvent>(evs); return c; }
 		public void AddEvent(AnimationEvent e) { evs.Add(e); evs.Sort((a, b) => a.time.CompareTo(b.time)); }
 	}
 	public sealed class AnimationState
 	{
 		public AnimationClip clip;
-		public string name;
 		public float speed = 1f;
 		public bool enabled;
 		internal double start;
@@ -200,7 +198,7 @@ namespace UnityEngine
 			if (states == null) states = new Dictionary<string, AnimationState>();
 			if (clip != null && !clips.Contains(clip)) clips.Insert(0, clip);
 			foreach (AnimationClip c in clips)
-				if (c != null && !states.ContainsKey(c.name)) states[c.name] = new AnimationState { clip = c, name = c.name };
+				if (c != null && !states.ContainsKey(c.name)) states[c.name] = new AnimationState { clip = c };
 			return states;
 		}
 		public AnimationState this[string name] { get { AnimationState s; return States().TryGetValue(name, out s) ? s : null; } }

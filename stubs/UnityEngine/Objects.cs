@@ -86,7 +86,7 @@ namespace UnityEngine
 		{
 			get { for (Transform t = m_transform; t != null; t = t.m_parent) if (!t.m_go.m_active) return false; return true; }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool active { set { SetActive(value); } }
 		public void SetActive(bool value)
 		{
 			if (m_active == value) return;
@@ -155,7 +155,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_go; } }
 		public Transform transform { get { return m_go?.m_transform; } }
 		public override string name { get { return m_go != null ? m_go.name : m_name; } set { if (m_go != null) m_go.name = value; } }
-		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
+		public string tag { set { m_go.tag = value; } }
 		public T GetComponent<T>() { return m_go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(); }
@@ -204,7 +204,7 @@ namespace UnityEngine
 		Quaternion lrot = Quaternion.identity;
 
 		public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
-		public Quaternion localRotation { get { return lrot; } set { lrot = Quaternion.Normalize(value); } }
+		public Quaternion localRotation { set { lrot = Quaternion.Normalize(value); } }
 		public Vector3 localScale { get { return lscale; } set { lscale = value; } }
 		public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 position
@@ -219,7 +219,7 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent == null ? lscale : Vector3.Scale(m_parent.lossyScale, lscale); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 

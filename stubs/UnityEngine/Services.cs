@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
+		public Vector2 deltaPosition { get; }
 		public TouchPhase phase { get; set; }
 	}
 	public enum KeyCode
