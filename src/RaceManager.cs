@@ -64,9 +64,24 @@ public class RaceManager : MonoBehaviour
 
 	private float standingsTime;
 
+	/// <summary>
+	/// The level configs, and the game's tables when no main menu has loaded them yet (a race
+	/// started from the developer test scene): the menu's own loaders read them, by message, on
+	/// a loader that is gone before it would start.
+	/// </summary>
 	public static void InitializeSystem()
 	{
 		RaceConfig.IntializeLevels();
+		if (RaceConfig.TipList == null)
+		{
+			GameObject loader = new GameObject("TableLoader");
+			loader.AddComponent<EventListen2Main>();
+			foreach (string load in new string[] { "GetTipData", "GetCarData", "GetCarPaintData", "GetPlayerData", "GetLevelData" })
+			{
+				loader.SendMessage(load);
+			}
+			DestroyImmediate(loader);
+		}
 	}
 
 	public static void StartLevel(RaceConfig config, RaceConfig.VehicleInfo hero, int position)

@@ -27,16 +27,18 @@ public class TestSceneTests : GameTest
 	[InlineData ("Le Shang R", 3, "S03", RaceConfig.RoadDirection.Reverse)]
 	[InlineData ("ShangHai", 4, "S04", RaceConfig.RoadDirection.Positive)]
 	[InlineData ("ShangHai R", 5, "S04", RaceConfig.RoadDirection.Reverse)]
-	public void EachButtonStartsARaceOnItsTrackWithTheTestCar (string button, int level, string road, RaceConfig.RoadDirection direction)
+	public void EachButtonStartsARaceOnItsTrackThatRunsToItsResult (string button, int level, string road, RaceConfig.RoadDirection direction)
 	{
 		Start ("TestScene");
-		Run ("wait 0.1", "gui " + button);
+		Run ("wait 0.1", "gui " + button, "wait 3");
 		Assert.Same (RaceConfig.LEVELS [level], RaceManager.levelConfig);
 		Assert.Equal (direction, RaceManager.levelConfig.direction);
 		Assert.Equal (RaceConfig.VehicleID.LAMBORGHINI, RaceManager.heroVehicle.id);
-		Assert.Equal (1, RaceManager.heroPosition);
 		Assert.Equal ("TestScene", Constant.SceneNameLast);
-		Assert.Equal (road, Constant.SceneName2Load);
+		Assert.Equal (road, Application.loadedLevelName);
+		Run ("wait 90");
+		Assert.StartsWith ("No.", Text ("txtMain"));
+		NoErrors ();
 	}
 
 	[Fact]
