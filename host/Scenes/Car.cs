@@ -28,7 +28,7 @@ public static partial class Scenes
 	/// <summary>
 	/// A model for each car of CarData, registered under Prefabs/Vehicles/ where CarFacotry loads it: a
 	/// Body with base, glass, colour and decal materials, the lights and wheels CarLightRotation looks
-	/// for, and the blob shadow.
+	/// for, the blob shadow and the exhaust's nitro flame.
 	/// </summary>
 	public static GameObject[] CarPrefabs ()
 	{
@@ -47,6 +47,9 @@ public static partial class Scenes
 				Builder.Objs (car.transform, "WheelF", 2);
 				Builder.Objs (car.transform, "WheelR", 2);
 				Builder.Add<BlobShadowController> (car.transform, "BlobShadow");
+				Renderer fire = Builder.Add<MeshRenderer> (car.transform, "NitroFire");
+				fire.material = new Material (Shader.Find ("Particles/Additive"));
+				fire.gameObject.AddComponent<NitroFire> ();
 			}));
 			Engine.RegisterPrefab ("Prefabs/Vehicles/" + id, cars [cars.Count - 1]);
 		}

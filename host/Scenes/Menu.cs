@@ -8,6 +8,7 @@ public static partial class Scenes
 	{
 		Prefabs.Setting = Builder.Prefab<EventListen2Setting> ("ViewSetting", "DialogSetting", s => {
 			s.btnSelectGravity = Builder.Button (s.transform, "btnSelectGravity");
+			Builder.Add<PhoneShake> (s.btnSelectGravity.transform, "imgPhone");
 			Builder.Obj ("Camera", s.transform).AddComponent<Camera> ().gameObject.AddComponent<AudioListener> ().enabled = false;
 			foreach (FieldInfo f in typeof(EventListen2Setting).GetFields ()) {
 				if (f.Name.StartsWith ("back")) {

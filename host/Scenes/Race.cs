@@ -28,6 +28,9 @@ public static partial class Scenes
 			go.AddComponent<Camera> ();
 			CarCamera c = go.AddComponent<CarCamera> ();
 			c.blur = c.gameObject.AddComponent<RadialBlur> ();
+			Renderer lines = Builder.Add<MeshRenderer> (go.transform, "NitroBackground");
+			lines.material = new Material (Shader.Find ("Particles/Additive"));
+			lines.gameObject.AddComponent<NitroBackground> ();
 			c.thirdViewPoint = new CarCamera.ViewPoint { position = new Vector3 (0, 1, 2), distance = 7, height = 2.5f, velocityDamping = 5 };
 			c.ownerViewPoint = new CarCamera.ViewPoint { position = new Vector3 (0, 1.2f, 1.5f), distance = 0.3f, height = 0.2f, velocityDamping = 10 };
 		});
@@ -86,6 +89,7 @@ public static partial class Scenes
 		});
 		ui.dialogSettingPrefab = Prefabs.Setting;
 		ui.dialogResultPrefab = Builder.Prefab<EventListen2DialogResult> ("DialogResult", null, d => {
+			d.gameObject.AddComponent<ResultAnimation> ();
 			d.btnContinue = Builder.Button (d.transform, "btnContinue", "Continue");
 			d.btnRestart = Builder.Button (d.transform, "btnRestart", "Restart");
 			d.panRank = Builder.Obj ("panRank", d.transform);
@@ -118,6 +122,9 @@ public static partial class Scenes
 			r.raceManager = raceManager;
 			r.mapTexture = new Texture2D (1024, 1024);
 		});
+		res.waypointContainer.gameObject.AddComponent<WayPointManager> ();
+		res.waypointContainerReverse.gameObject.AddComponent<WayPointManager> ();
+		Builder.Obj ("Rings", res.transform).AddComponent<Rings> ();
 		Vector3[] loop = Loop ();
 		for (int i = 0; i < loop.Length; i++) {
 			Waypoint (res.waypointContainer, "WayPoint" + i, loop, i);
