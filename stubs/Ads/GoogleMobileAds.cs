@@ -48,19 +48,15 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class InterstitialAd
+	/// <summary>A full-screen ad: loads on the next frame, shows once per load.</summary>
+	public abstract class FullScreenAd
 	{
-		readonly string adUnitId;
+		protected string adUnitId;
 		bool loaded;
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-		public InterstitialAd(string adUnitId)
-		{
-			this.adUnitId = adUnitId;
-		}
-
-		public void LoadAd(AdRequest request)
+		protected void Load()
 		{
 			Engine.Post(() =>
 			{
@@ -81,22 +77,30 @@ namespace GoogleMobileAds.Api
 			if (!IsLoaded())
 				return;
 			loaded = false;
-			AdNetworks.Shows("AdMob", "interstitial " + adUnitId);
+			AdNetworks.Shows("AdMob", What() + " " + adUnitId);
 			Engine.Post(() =>
 			{
 				if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+				Shown();
 				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 			});
 		}
+
+		protected abstract string What();
+		protected virtual void Shown() { }
 	}
 
-	public class RewardBasedVideoAd
+	public class InterstitialAd : FullScreenAd
+	{
+		public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+		public void LoadAd(AdRequest request) { Load(); }
+		protected override string What() { return "interstitial"; }
+	}
+
+	public class RewardBasedVideoAd : FullScreenAd
 	{
 		public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
-		string adUnitId;
-		bool loaded;
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdStarted, OnAdLeavingApplication;
 		public event EventHandler<Reward> OnAdRewarded;
 
 		RewardBasedVideoAd() { }
@@ -104,33 +108,15 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
 			this.adUnitId = adUnitId;
-			Engine.Post(() =>
-			{
-				loaded = !AdNetworks.FailAll;
-				if (loaded)
-				{
-					if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-				}
-				else if (OnAdFailedToLoad != null)
-					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-			});
+			Load();
 		}
 
-		public bool IsLoaded() { return loaded && !AdNetworks.FailAll; }
+		protected override string What() { return "rewarded video"; }
 
-		public void Show()
+		protected override void Shown()
 		{
-			if (!IsLoaded())
-				return;
-			loaded = false;
-			AdNetworks.Shows("AdMob", "rewarded video " + adUnitId);
-			Engine.Post(() =>
-			{
-				if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
-				if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
-				if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
-				if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
-			});
+			if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
+			if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
 		}
 	}
 }
