@@ -21,7 +21,6 @@ public static partial class Scenes
 			c.itemInstance.AddComponent<BoxCollider> ();
 		});
 		itemPlayer = Builder.Prefab<EventListen2ItemPlayer> ("ItemPlayer", null, p => p.gameObject.AddComponent<UIPanel> ());
-		// The same pay object as the menu's (Scenes/Menu.cs in the menu branch); one is enough once merged.
 		Engine.RegisterScene ("MapSelScene", MapSelScene);
 		Engine.RegisterScene ("LoadingScene", LoadingScene);
 	}
