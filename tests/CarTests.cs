@@ -11,14 +11,13 @@ public class CarTests : GameTest
 		RaceConfig.raceMode = mode;
 		PayLogic.SetCurrentLevelIndex (mode, level);
 		Constant.LoadLevelByLoading ("MapSelScene", "CarSelScene");
-		Loaded ();
+		Run ("wait 1");
 	}
 
 	void Garage (int coins = 2000)
 	{
 		Menu (coins);
-		Run ("click btnGarage");
-		Loaded ();
+		Run ("click btnGarage", "wait 1");
 	}
 
 	void Menu (int coins)
@@ -34,16 +33,6 @@ public class CarTests : GameTest
 		RaceConfig.CarDictionary = null;
 		RaceConfig.CarPaintDictionary = null;
 		Garage (PayConstant.CoinBank);
-	}
-
-	/// <summary>The loading screen's part, where this branch has none: the scene it was asked for.</summary>
-	static void Loaded ()
-	{
-		Shell.Frames (2);
-		if (Application.loadedLevelName != Constant.SceneName2Load) {
-			Application.LoadLevel (Constant.SceneName2Load);
-		}
-		Shell.Wait (1);
 	}
 
 	static bool Active (string name)
