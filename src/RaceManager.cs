@@ -127,17 +127,6 @@ public class RaceManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// The length of a lap.
-	/// </summary>
-	public float LapLength
-	{
-		get
-		{
-			return this.route.length;
-		}
-	}
-
 	public RaceStatus Status
 	{
 		get
@@ -214,7 +203,7 @@ public class RaceManager : MonoBehaviour
 			{
 				MaterialFactory.SetupForRace(go, vehicle.carPaintInfo, hero);
 			}
-			WMCar car = go.GetComponent<WMCar>() ?? go.AddComponent<WMCar>();
+			WMCar car = go.AddComponent<WMCar>();
 			car.Setup(vehicle, hero);
 			// two columns, a car length apart, the last slot in front
 			car.Place(this.route, grid - GRID_FIRST - GRID_SPACE * (count - 1 - i), (i % 2 == 0) ? -GRID_LANE : GRID_LANE);

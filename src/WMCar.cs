@@ -74,7 +74,14 @@ public class WMCar : MonoBehaviour
 			while (lo < hi)
 			{
 				int mid = (lo + hi + 1) / 2;
-				if (this.at[mid] <= s) lo = mid; else hi = mid - 1;
+				if (this.at[mid] <= s)
+				{
+					lo = mid;
+				}
+				else
+				{
+					hi = mid - 1;
+				}
 			}
 			return lo;
 		}
@@ -151,8 +158,6 @@ public class WMCar : MonoBehaviour
 	// km/h a second for a car of acceleration 1
 	public const float ACCELERATION = 25f;
 
-	public RaceConfig.VehicleInfo vehicle;
-
 	public WMCar_EngineData engineData;
 
 	public RaceRegister register;
@@ -223,17 +228,6 @@ public class WMCar : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Race distance from the lap plane.
-	/// </summary>
-	public float Distance
-	{
-		get
-		{
-			return this.distance;
-		}
-	}
-
 	void Awake()
 	{
 		this.carTransform = base.transform;
@@ -244,7 +238,6 @@ public class WMCar : MonoBehaviour
 	/// </summary>
 	public void Setup(RaceConfig.VehicleInfo vehicle, bool hero)
 	{
-		this.vehicle = vehicle;
 		this.isHero = hero;
 		this.engineData = vehicle.engineData;
 		this.topSpeed = (this.engineData != null) ? this.engineData.maxSpeed : vehicle.topSpeed;

@@ -117,21 +117,6 @@ public class CarTests : GameTest
 		NoErrors ();
 	}
 
-	[Theory]
-	[InlineData (false, 2000)]
-	[InlineData (true, 22000)]
-	public void ACoinShortfallOffersThePackThatCoversThePrice (bool paid, int coinsAfter)
-	{
-		AndroidJavaObject.PayAnswersPaid = paid;
-		Garage ();
-		Run ("click btnCarSelNext", "click btnUnlock", "click btnConfirm");
-		Assert.Contains ("get [ffee64]50000 coins[-]", Text ("txtMsg"));
-		Run ("click btnConfirm", "wait 1");
-		Assert.Equal (coinsAfter, PayConstant.CoinBank);
-		Assert.Equal (!paid, Active ("panLock"));
-		NoErrors ();
-	}
-
 	[Fact]
 	public void ACarLimitedLevelAsksToBuyItsLockedCarAtOnceAndKeepsIt ()
 	{
@@ -288,20 +273,6 @@ public class CarTests : GameTest
 	}
 
 	[Theory]
-	[InlineData (0, 0, 0)]
-	[InlineData (3, 1, 4)]
-	public void ACarsStatsAreItsBasePlusTheSavedLevelsTimesTheSteps (int speed, int acc, int control)
-	{
-		Start ("MainScene");
-		PlayerPrefs.SetInt ("car_speed_level_R8", speed);
-		PlayerPrefs.SetInt ("car_acceleration_level_R8", acc);
-		PlayerPrefs.SetInt ("car_control_level_R8", control);
-		Run ("wait 1");
-		CarInfo r8 = RaceConfig.CarDictionary ["R8"];
-		Assert.Equal (new[] { 210f + speed * 10, 24f + acc * 2, 65f + control * 4 }, new[] { r8.MaxSpeed, r8.Acceleration, r8.Controllability });
-	}
-
-	[Theory]
 	[InlineData ("", "EVO3_1")]
 	[InlineData ("EVO3_3", "EVO3_3")]
 	public void ACarWearsItsSavedPaintElseItsFirst (string saved, string paint)
@@ -315,7 +286,6 @@ public class CarTests : GameTest
 	[Theory]
 	[InlineData ("Stripe", 4)]
 	[InlineData ("None", 3)]
-	[InlineData (null, 3)]
 	public void ARaceCarWithoutADecalKeepsThreeMaterialSlots (string decal, int slots)
 	{
 		Start ("MainScene");

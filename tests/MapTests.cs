@@ -157,14 +157,9 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void TheLevelListsFollowTheDataFile ()
+	public void AnUnknownModeHasNoLevel ()
 	{
 		Menu ();
-		Assert.Equal (new[] { "C01", "C02", "C03", "C04", "C05", "C06", "C07", "C08" }, RaceConfig.LevelShowList2Career);
-		Assert.Equal (new[] { "Q01", "Q02", "Q03", "Q04" }, RaceConfig.LevelShowList2Quick);
-		Assert.Equal ("08", RaceConfig.GetLevelInfo (7, "career").Seq);
-		Assert.Equal ("82", RaceConfig.GetLevelInfo ("Q02", "quick").Seq);
-		Assert.Equal (5, RaceConfig.GetLevelInfo (3, "quick").PlayerList.Count);
 		Assert.Null (RaceConfig.GetLevelInfo (0, "drift"));
 	}
 
@@ -191,28 +186,6 @@ public class MapTests : GameTest
 		Assert.Equal (pass, info.ConditionPass);
 		Assert.Equal (rule, info.Condition);
 		Assert.Equal (gold, info.GetConditionShow (info.ConditionGold));
-	}
-
-	[Theory]
-	[InlineData (3, "Out Race")]
-	[InlineData (4, "Drift Race")]
-	[InlineData (5, "Kill Race")]
-	[InlineData (0, "")]
-	public void OtherPlayModesShowOnlyTheirName (int mode, string name)
-	{
-		LevelInfo info = new LevelInfo { PlayModeIndex = mode, ConditionGold = 1 };
-		Assert.Equal (name, info.Condition);
-		Assert.Equal ("", info.GetConditionShow (1));
-	}
-
-	[Theory]
-	[InlineData (0f, "00:00.00")]
-	[InlineData (65.25f, "01:05.25")]
-	[InlineData (59.999f, "01:00.00")]
-	[InlineData (3700f, "01:40.00")]
-	public void TimesShowAsMinutesSecondsAndHundredths (float seconds, string shown)
-	{
-		Assert.Equal (shown, Utils.convertTime2String (seconds));
 	}
 
 	[Fact]

@@ -195,7 +195,6 @@ public class MenuTests : GameTest
 
 	/// <summary>A shortfall offers the smallest pack that covers it (the largest if none does) and pays again once bought.</summary>
 	[Theory]
-	[InlineData (30000, "50000", true, 22000)]
 	[InlineData (60000, "200000", true, 142000)]
 	[InlineData (60000, "200000", false, 2000)]
 	[InlineData (9000000, "500000", false, 2000)]

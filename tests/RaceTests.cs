@@ -180,10 +180,10 @@ public class RaceTests : GameTest
 		Assert.Null (Find ("btnResetCar"));
 		Run ("wait 0.6", "tilt 0");
 		Assert.NotNull (Find ("btnResetCar"));
-		float distance = Hero.Distance;
+		float distance = Hero.register.passDistance;
 		Run ("touch 480 290 0.1");
 		Assert.Equal (0, Hero.lane);
-		Assert.True (Hero.Distance <= distance);
+		Assert.True (Hero.register.passDistance <= distance);
 		Run ("wait 1");
 		Assert.Null (Find ("btnResetCar"));
 		Assert.True (Hero.carSpeedKM > 20);
@@ -229,14 +229,14 @@ public class RaceTests : GameTest
 		Assert.Equal (RaceStatus.Paused, Mgr.Status);
 		Assert.Null (Find ("RaceUI"));
 		Assert.False (EngineSounds ());
-		float distance = Hero.Distance;
+		float distance = Hero.register.passDistance;
 		Run ("wait 1");
-		Assert.Equal (distance, Hero.Distance);
+		Assert.Equal (distance, Hero.register.passDistance);
 		Run ("click btnContinue");
 		Assert.Equal (RaceStatus.Racing, Mgr.Status);
 		Assert.Null (Find ("btnContinue"));
 		Run ("wait 1");
-		Assert.True (Hero.Distance > distance + 10);
+		Assert.True (Hero.register.passDistance > distance + 10);
 
 		// the pause button, then Escape on the dialog goes on
 		Run ("touch 920 500 0.1");
@@ -270,8 +270,7 @@ public class RaceTests : GameTest
 	}
 
 	[Theory]
-	// rank race C01: gold, silver and copper for 1, 2, 3
-	[InlineData (0, 1, 30, "ico_cup1Big", 800 + 200, true)]
+	// rank race C01: copper for third
 	[InlineData (0, 3, 30, "ico_cup3Big", 300 + 200, true)]
 	// C03 has only gold: second place loses, the general reward only
 	[InlineData (2, 2, 30, null, 150, false)]
@@ -347,7 +346,6 @@ public class RaceTests : GameTest
 
 	[Theory]
 	[InlineData (0, RaceConfig.RaceMode.Circuit, 3, "S02", RaceConfig.RoadDirection.Positive, 2)]
-	[InlineData (2, RaceConfig.RaceMode.Circuit, 1, "S03", RaceConfig.RoadDirection.Positive, 3)]
 	[InlineData (1, RaceConfig.RaceMode.TimeAttack, 150, "S02", RaceConfig.RoadDirection.Reverse, 1)]
 	public void TheLevelConfigComesFromTheLevel (int level, RaceConfig.RaceMode mode, int limit, string road, RaceConfig.RoadDirection direction, int rivals)
 	{

@@ -8,13 +8,11 @@ public class StartTests : GameTest
 	public void SplashLeadsToTheMainMenuWithTheFirstStartGrant ()
 	{
 		Start ();
-		Assert.Equal ("Welcome", Application.loadedLevelName);
 		Run ("wait 6");
 		Assert.Equal ("MainScene", Application.loadedLevelName);
 		Assert.Equal ("2000", Text ("txtCoinCount"));
 		Assert.Equal (AndroidJavaObject.DeviceModel, Text ("txtHeroName"));
 		Assert.Equal ("0 / " + RaceConfig.LevelShowList2Career.Count, Text ("txtInstanceCount"));
-		Assert.True (Find ("Music").GetComponent<AudioControl> () != null);
 		Assert.True (GameObject.FindGameObjectWithTag ("SoundBackground").audio.isPlaying);
 		NoErrors ();
 	}

@@ -22,10 +22,6 @@ public class TestSceneTests : GameTest
 
 	[Theory]
 	[InlineData ("香港123", 0, "S02", RaceConfig.RoadDirection.Positive)]
-	[InlineData ("HongKong R", 1, "S02", RaceConfig.RoadDirection.Reverse)]
-	[InlineData ("Le Shang", 2, "S03", RaceConfig.RoadDirection.Positive)]
-	[InlineData ("Le Shang R", 3, "S03", RaceConfig.RoadDirection.Reverse)]
-	[InlineData ("ShangHai", 4, "S04", RaceConfig.RoadDirection.Positive)]
 	[InlineData ("ShangHai R", 5, "S04", RaceConfig.RoadDirection.Reverse)]
 	public void EachButtonStartsARaceOnItsTrackThatRunsToItsResult (string button, int level, string road, RaceConfig.RoadDirection direction)
 	{

@@ -18,24 +18,14 @@ public class UIEventListener : MonoBehaviour
 			listener = go.AddComponent<UIEventListener>();
 		return listener;
 	}
-
-	/// <summary>Sent by the UI camera when the object is clicked.</summary>
-	void OnClick()
-	{
-		if (onClick != null)
-			onClick(gameObject);
-	}
 }
 
 /// <summary>A callback kept as target and method name, as a prefab stores it, so a clone's target can be set.</summary>
 [System.Serializable]
 public class EventDelegate
 {
-	public delegate void Callback();
-
 	public MonoBehaviour target;
 	public string methodName;
-	readonly Callback callback;
 
 	public EventDelegate() { }
 
@@ -47,9 +37,7 @@ public class EventDelegate
 
 	public void Execute()
 	{
-		if (callback != null)
-			callback();
-		else if (target != null)
+		if (target != null)
 			target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, null);
 	}
 

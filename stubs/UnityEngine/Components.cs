@@ -30,11 +30,10 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
-		public Shader shader;
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 		public Material(Material source)
 		{
-			m_name = source.m_name; shader = source.shader;
+			m_name = source.m_name;
 			foreach (KeyValuePair<string, object> p in source.props) props[p.Key] = p.Value;
 		}
 		internal override Object Duplicate() { return new Material(this); }
