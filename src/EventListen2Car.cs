@@ -384,7 +384,7 @@ public class EventListen2Car : MonoBehaviour, MadEventHandler
 
         // The upgrade view opens one frame after the car is built, so ShowUpgrade captures the
         // car's final transform as the return pose.
-        if (showUpgradeImmediately)
+        if (showUpgradeImmediately && !GetCarInfo(showIndex).Locked)
         {
             ShowUpgrade(null);
             yield return 0;
@@ -1260,7 +1260,7 @@ public class EventListen2Car : MonoBehaviour, MadEventHandler
                             // Real-money prices are kept in hundredths. For example, 600 shows as
                             // 6.00.
                             textInfo = " Level Limited to\n [ffee64]" + carInfo.NameCN + " " + carInfo.NameEN + "[-]\n Only [ffee64]" + string.Format("{0:F2}", (carInfo.MoneyRMB * 0.01f)) + "$[-]，Buy now？";
-                            PayConstant.PayWithRMB(textInfo, carInfo.MoneyRMB, UpdateUnlockLimitedCarUI, 0);
+                            PayConstant.PayWithRMB(textInfo, carInfo.PayPointNum, UpdateUnlockLimitedCarUI, 0);
                         }
                     }
                 }
@@ -1307,6 +1307,7 @@ public class EventListen2Car : MonoBehaviour, MadEventHandler
 
         CarInfo carInfo = GetCarInfo(showIndex);
         PayLogic.UnlockCar(carInfo);
+        txtCoinCount.text = PayConstant.CoinBank.ToString();
 
         panLock.SetActive(false);
         ShowModifyButton(true, true);

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,6 +34,22 @@ public class CarTests : GameTest
 		RaceConfig.CarDictionary = null;
 		RaceConfig.CarPaintDictionary = null;
 		Garage (PayConstant.CoinBank);
+	}
+
+	/// <summary>Runs tenths of a second until done, at most the given seconds.</summary>
+	void Until (Func<bool> done, float seconds = 10)
+	{
+		for (int i = 0; i < seconds * 10 && !done (); i++) {
+			Run ("wait 0.1");
+		}
+		Assert.True (done ());
+	}
+
+	/// <summary>Waits for the scene to load, then for its first frames.</summary>
+	void Loaded (string scene)
+	{
+		Until (() => Application.loadedLevelName == scene);
+		Run ("wait 0.5");
 	}
 
 	static bool Active (string name)
@@ -146,6 +163,51 @@ public class CarTests : GameTest
 		FromMap ("career", 3, PayConstant.CoinBank);
 		Assert.Null (GameObject.FindGameObjectWithTag ("DialogAlert"));
 		Assert.Equal (10000, PayConstant.CoinBank);
+		NoErrors ();
+	}
+
+	[Fact]
+	public void ARestartAfterALossShowsTheLockedRecommendedCarToBuyNotToRace ()
+	{
+		FromMap ("career", 2, 5000);
+		Loaded ("CarSelScene");
+		Run ("click btnStart", "click btnStart");
+		Loaded ("S03");
+		Run ("touch 260 100 60");
+		Until (() => Active ("btnRestart"), 60);
+		Assert.Equal ("No.4 ", Text ("txtMain"));
+		Run ("click btnRestart");
+		Loaded ("CarSelScene");
+		Assert.Equal ("R8", Text ("carNameEN"));
+		Assert.True (Active ("panLock"));
+		Assert.Equal ("buy", Label ("btnStart"));
+		Run ("click btnStart", "wait 2");
+		Assert.Contains ("30000 coins", Text ("txtMsg"));
+		Assert.Equal ("CarSelScene", Application.loadedLevelName);
+		Assert.Equal ("EVO3", RaceManager.heroVehicle.carId);
+		NoErrors ();
+	}
+
+	[Fact]
+	public void AMoneyLimitedLevelBillsItsCarAtItsPayPoint ()
+	{
+		FromMap ("career", 6);
+		Loaded ("CarSelScene");
+		Assert.Contains ("Only [ffee64]9.99$", Text ("txtMsg"));
+		Run ("click btnConfirm", "wait 1");
+		Assert.Contains ("PayManager.pay(\"com.racing.car.traffic.city.speed.lp570\"", Output.ToString ());
+		Assert.True (Active ("panLock"));
+		NoErrors ();
+	}
+
+	[Fact]
+	public void BuyingTheLimitedCarUpdatesTheCoinLabel ()
+	{
+		FromMap ("career", 3, 35000);
+		Loaded ("CarSelScene");
+		Run ("click btnConfirm");
+		Assert.Equal (5000, PayConstant.CoinBank);
+		Assert.Equal ("5000", Text ("txtCoinCount"));
 		NoErrors ();
 	}
 
