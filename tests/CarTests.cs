@@ -143,6 +143,7 @@ public class CarTests : GameTest
 		Run ("click btnConfirm");
 		Assert.False (Active ("panLock"));
 		Assert.Equal ("continue", Label ("btnStart"));
+		Assert.Equal ("10000", Text ("txtCoinCount"));
 		RaceConfig.CarDictionary = null;
 		RaceConfig.CarPaintDictionary = null;
 		FromMap ("career", 3, PayConstant.CoinBank);
@@ -182,17 +183,6 @@ public class CarTests : GameTest
 		Run ("click btnConfirm", "wait 1");
 		Assert.Contains ("PayManager.pay(\"com.racing.car.traffic.city.speed.lp570\"", Output.ToString ());
 		Assert.True (Active ("panLock"));
-		NoErrors ();
-	}
-
-	[Fact]
-	public void BuyingTheLimitedCarUpdatesTheCoinLabel ()
-	{
-		FromMap ("career", 3, 35000);
-		Loaded ("CarSelScene");
-		Run ("click btnConfirm");
-		Assert.Equal (5000, PayConstant.CoinBank);
-		Assert.Equal ("5000", Text ("txtCoinCount"));
 		NoErrors ();
 	}
 
