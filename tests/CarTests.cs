@@ -11,13 +11,13 @@ public class CarTests : GameTest
 		RaceConfig.raceMode = mode;
 		PayLogic.SetCurrentLevelIndex (mode, level);
 		Constant.LoadLevelByLoading ("MapSelScene", "CarSelScene");
-		Run ("wait 1");
+		Run ("wait 1.5");
 	}
 
 	void Garage (int coins = 2000)
 	{
 		Menu (coins);
-		Run ("click btnGarage", "wait 1");
+		Run ("click btnGarage", "wait 1.5");
 	}
 
 	void Menu (int coins)

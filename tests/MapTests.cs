@@ -145,12 +145,11 @@ public class MapTests : GameTest
 	public void ContinueGoesThroughTheLoadingScreenToTheCarSelect ()
 	{
 		Menu ();
-		Run ("click btnStoryMode", "wait 1", "click btnContinue", "wait 0.5");
+		Run ("click btnStoryMode", "wait 1", "click btnContinue", "wait 1");
 		Assert.Equal ("LoadingScene", Application.loadedLevelName);
-		UILabel tip = Find ("txtTip").GetComponent<UILabel> (), progress = Find ("txtProgress").GetComponent<UILabel> ();
-		Run ("wait 0.1");
-		Assert.Contains (tip.text.Substring ("point：".Length), RaceConfig.TipList);
-		Assert.Equal ("0%", progress.text);
+		Assert.Contains (Text ("txtTip").Substring ("point：".Length), RaceConfig.TipList);
+		Assert.InRange (int.Parse (Text ("txtProgress").TrimEnd ('%')), 1, 99);
+		Run ("wait 1");
 		Assert.Equal ("CarSelScene", Application.loadedLevelName);
 		Assert.Equal ("MapSelScene", Constant.SceneNameLast);
 		NoErrors ();

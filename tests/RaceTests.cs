@@ -23,7 +23,7 @@ public class RaceTests : GameTest
 		PayLogic.SetCurrentLevelIndex (mode, level);
 		Constant.LoadLevelByLoading ("MapSelScene", "CarSelScene");
 		Loading ();
-		Run ("click btnStart", "click btnStart", "wait 3");
+		Run ("click btnStart", "click btnStart");
 		Loading ();
 	}
 
@@ -42,14 +42,10 @@ public class RaceTests : GameTest
 		Loading ();
 	}
 
-	/// <summary>Waits out the loading scene, or loads its next scene where this build has none.</summary>
+	/// <summary>Waits for the game's own load: its loading scene, then the scene that one loads.</summary>
 	void Loading ()
 	{
-		Run ("wait 0.1");
-		if (Application.loadedLevelName != Constant.SCENE_LOADING) {
-			Application.LoadLevel (Constant.SceneName2Load);
-			Run ("wait 0.1");
-		}
+		Until (() => Application.loadedLevelName == Constant.SCENE_LOADING, 3);
 		Until (() => Application.loadedLevelName == Constant.SceneName2Load, 30);
 	}
 
@@ -255,10 +251,14 @@ public class RaceTests : GameTest
 		Assert.Equal ("btn_key", Sprite ("btnSwitchInput"));
 		Assert.False (Mgr.sound.GetComponents<AudioSource> ().Any (a => a.isPlaying && a.clip != null && a.clip == Mgr.Resource.BackgroundMusic));
 
+		// restart builds the race anew on the same road
+		RaceManager race = Mgr;
+		Assert.Equal ("S02", Application.loadedLevelName);
 		Run ("key Escape", "click btnRestart");
 		Assert.Contains ("startLevel(\"C01\")", Output.ToString ());
 		Loading ();
 		Assert.Equal ("S02", Application.loadedLevelName);
+		Assert.NotSame (race, Mgr);
 		Assert.Equal (RaceStatus.Preview, Mgr.Status);
 		Until (() => Mgr.Status == RaceStatus.Racing, 10);
 		Run ("wait 1", "key Escape", "click btnQuit");

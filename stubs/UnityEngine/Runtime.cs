@@ -24,7 +24,9 @@ namespace UnityEngine
 	{
 		internal bool done;
 		internal string level;
-		public float progress { get { return done ? 1f : 0f; } }
+		// Frames the load takes (0: at the end of the frame it is asked in) and frames gone.
+		internal int frames, gone;
+		public float progress { get { return done ? 1f : frames > 0 ? (float)gone / frames : 0f; } }
 	}
 
 	// The lifecycle methods a script type has, found once per type (private ones too, as Unity does).
@@ -160,7 +162,7 @@ namespace UnityEngine
 				Object o = pendingDestroy[i].Key; pendingDestroy.RemoveAt(i--);
 				DestroyNow(o);
 			}
-			if (pendingLoad != null) { AsyncOperation op = pendingLoad; pendingLoad = null; LoadNow(op); }
+			if (pendingLoad != null && ++pendingLoad.gone >= pendingLoad.frames) { AsyncOperation op = pendingLoad; pendingLoad = null; LoadNow(op); }
 			behaviours.RemoveAll(b => b.destroyed);
 			scene.RemoveAll(g => g.destroyed);
 			keys.Clear();
@@ -317,9 +319,9 @@ namespace UnityEngine
 			Build(build);
 			op.done = true;
 		}
-		internal static AsyncOperation RequestLoad(string name)
+		internal static AsyncOperation RequestLoad(string name, int frames = 0)
 		{
-			AsyncOperation op = new AsyncOperation { level = name };
+			AsyncOperation op = new AsyncOperation { level = name, frames = frames };
 			if (name == null || !scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings."); return op; }
 			pendingLoad = op;
 			return op;
@@ -620,7 +622,8 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get { return Engine.loadedLevelName; } }
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
+		// An async load spans about a second of frames.
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name, 30); }
 		public static void Quit() { Engine.quit = true; }
 		public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
 		// The game's Android paths (its Java plugin) are the ones that run here.
