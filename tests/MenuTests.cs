@@ -126,6 +126,7 @@ public class MenuTests : GameTest
 	public void FreeCoinsByVideoFromEachNetworkAndRateUs (int network)
 	{
 		Menu ();
+		Run ("wait 1.5");
 		while (Time.frameCount % 4 != network) {
 			Shell.Frames (1);
 		}

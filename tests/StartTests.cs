@@ -22,11 +22,10 @@ public class StartTests : GameTest
 	[Fact]
 	public void SplashShowsItsPercentageWhileNoAdIsReady ()
 	{
-		AdNetworks.FailAll = true;
 		Start ();
-		Run ("wait 2");
+		Run ("wait 1");
 		Assert.StartsWith ("Loading .... ", Text ("labelLoading"));
-		Run ("wait 4");
+		Run ("wait 5");
 		Assert.Equal ("MainScene", Application.loadedLevelName);
 	}
 

@@ -20,7 +20,7 @@ namespace ChartboostSDK
 
 	/// <summary>
 	/// The SDK starts on its first use and reports didInitialize on the next frame; a cache request
-	/// reports on the next frame; with auto-caching a shown ad is replaced at once.
+	/// reports after about 2 s; with auto-caching a shown ad is replaced at once.
 	/// </summary>
 	public static class Chartboost
 	{
@@ -56,7 +56,7 @@ namespace ChartboostSDK
 
 		public static void cacheInterstitial(CBLocation location)
 		{
-			Engine.Post(() =>
+			AdNetworks.Fill(() =>
 			{
 				interstitialCached = !AdNetworks.FailAll;
 				if (interstitialCached)
@@ -70,7 +70,7 @@ namespace ChartboostSDK
 
 		public static void cacheRewardedVideo(CBLocation location)
 		{
-			Engine.Post(() =>
+			AdNetworks.Fill(() =>
 			{
 				videoCached = !AdNetworks.FailAll;
 				if (videoCached)

@@ -44,11 +44,11 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Engine.Post(() => { if (!AdNetworks.FailAll) AdNetworks.Shows("AdMob", "banner " + adUnitId); });
+			AdNetworks.Fill(() => { if (!AdNetworks.FailAll) AdNetworks.Shows("AdMob", "banner " + adUnitId); });
 		}
 	}
 
-	/// <summary>A full-screen ad: loads on the next frame, shows once per load.</summary>
+	/// <summary>A full-screen ad: loads after about 2 s, shows once per load.</summary>
 	public abstract class FullScreenAd
 	{
 		protected string adUnitId;
@@ -58,7 +58,7 @@ namespace GoogleMobileAds.Api
 
 		protected void Load()
 		{
-			Engine.Post(() =>
+			AdNetworks.Fill(() =>
 			{
 				loaded = !AdNetworks.FailAll;
 				if (loaded)

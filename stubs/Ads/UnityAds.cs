@@ -14,10 +14,10 @@ namespace UnityEngine.Advertisements
 	{
 		static bool ready;
 
-		/// <summary>The placements fill on the next frame; after a show the next ad is cached at once.</summary>
+		/// <summary>The placements fill after about 2 s; after a show the next ad is cached at once.</summary>
 		public static void Initialize(string gameId, bool testMode)
 		{
-			Engine.Post(() => ready = true);
+			AdNetworks.Fill(() => ready = true);
 		}
 
 		public static bool IsReady() { return ready && !AdNetworks.FailAll; }

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// init caches an ad on the next frame; a played ad ends on the next frame, raising onAdFinishedEvent
+/// init caches an ad after about 2 s; a played ad ends on the next frame, raising onAdFinishedEvent
 /// (true: watched to the end), and the next ad is cached at once.
 /// </summary>
 public static class Vungle
@@ -17,7 +17,7 @@ public static class Vungle
 		if (started)
 			return;
 		started = true;
-		Engine.Post(() => cached = true);
+		AdNetworks.Fill(() => cached = true);
 	}
 
 	public static bool isAdvertAvailable() { return cached && !AdNetworks.FailAll; }
