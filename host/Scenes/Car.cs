@@ -129,6 +129,7 @@ public static partial class Scenes
 			c.iconCar = Builder.Add<UISprite> (c.panLevel.transform, "iconCar");
 			c.txtCar = Builder.Add<UILabel> (c.panLevel.transform, "txtCar");
 			c.panPayStart = Builder.Obj ("panPayStart", t);
+			c.panPayStart.SetActive (false);
 			c.txtPay = Builder.Add<UILabel> (c.panPayStart.transform, "txtPay");
 			c.progressNew = new UISprite[3];
 			CarStat (c, 0, "MaxVelocity", out c.maxVelocityProgress, out c.maxVelocitVal);
