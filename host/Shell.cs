@@ -33,10 +33,25 @@ public static class Shell
 		Frames ((int)Math.Round (seconds * FPS));
 	}
 
-	/// <summary>The newest active object of that name, as a click lands on the dialog opened last.</summary>
-	public static GameObject Find (string name)
+	/// <summary>
+	/// The newest active object of that name, as a click lands on the dialog opened last; with n (from 1),
+	/// the nth active one of that name in show's order.
+	/// </summary>
+	public static GameObject Find (string name, int n = 0)
 	{
-		return Engine.SceneObjects.LastOrDefault (go => go.name == name && go.activeInHierarchy);
+		GameObject[] named = Engine.SceneObjects.Where (go => go.name == name && go.activeInHierarchy).ToArray ();
+		return n > 0 ? named.ElementAtOrDefault (n - 1) : named.LastOrDefault ();
+	}
+
+	/// <summary>"NAME" or "NAME N": the name, and N (from 1) or 0.</summary>
+	static string Nth (string arg, out int n)
+	{
+		int i = arg.LastIndexOf (' ');
+		if (i > 0 && int.TryParse (arg.Substring (i + 1), out n) && n > 0) {
+			return arg.Substring (0, i);
+		}
+		n = 0;
+		return arg;
 	}
 
 	public static bool Run (string line)
@@ -94,11 +109,13 @@ public static class Shell
 		return float.Parse (s, CultureInfo.InvariantCulture);
 	}
 
-	static void Click (string name)
+	static void Click (string arg)
 	{
-		GameObject go = Engine.SceneObjects.LastOrDefault (o => o.name == name && o.activeInHierarchy && Clickable (o));
-		if (go == null) {
-			Console.WriteLine ("no button " + name);
+		int n;
+		string name = Nth (arg, out n);
+		GameObject go = n > 0 ? Find (name, n) : Engine.SceneObjects.LastOrDefault (o => o.name == name && o.activeInHierarchy && Clickable (o));
+		if (go == null || !Clickable (go)) {
+			Console.WriteLine ("no button " + arg);
 			return;
 		}
 		try {
@@ -133,12 +150,13 @@ public static class Shell
 		Engine.SetTouches ();
 	}
 
-	static void Toggle (string name)
+	static void Toggle (string arg)
 	{
-		GameObject go = Find (name);
+		int n;
+		GameObject go = Find (Nth (arg, out n), n);
 		UIToggle toggle = go == null ? null : go.GetComponent<UIToggle> ();
 		if (toggle == null) {
-			Console.WriteLine ("no toggle " + name);
+			Console.WriteLine ("no toggle " + arg);
 			return;
 		}
 		toggle.value = !toggle.value;
