@@ -68,7 +68,8 @@ public static partial class Scenes
 		ui.objWrongWay = Builder.Add<UISprite> (t, "objWrongWay").gameObject;
 		ui.objWrongWay.GetComponent<UISprite> ().spriteName = "ico_wrongway";
 		ui.objWrongWay.SetActive (false);
-		// the touch buttons: the sprite shown and the rect touched, top left origin
+		// the touch buttons: the sprite shown (named after its object, unless the HUD sets it) and the rect
+		// touched, top left origin
 		ui.btnTurnLeft = Touch (t, "btnTurnLeft", 0, 270, 180, 270);
 		ui.btnTurnRight = Touch (t, "btnTurnRight", 780, 270, 180, 270);
 		ui.btnBrakeLeft = Touch (t, "btnBrakeLeft", 180, 270, 160, 270);
@@ -106,7 +107,9 @@ public static partial class Scenes
 
 	static RaceUI_ButtonX Touch (Transform hud, string name, float x, float y, float w, float h)
 	{
-		return new RaceUI_ButtonX { target = Builder.Add<UISprite> (hud, name).transform, rectAction = new Rect (x, y, w, h) };
+		UISprite sprite = Builder.Add<UISprite> (hud, name);
+		sprite.spriteName = name;
+		return new RaceUI_ButtonX { target = sprite.transform, rectAction = new Rect (x, y, w, h) };
 	}
 
 	/// <summary>The placeholder track, the same for every road scene.</summary>
