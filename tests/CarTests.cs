@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -34,15 +33,6 @@ public class CarTests : GameTest
 		RaceConfig.CarDictionary = null;
 		RaceConfig.CarPaintDictionary = null;
 		Garage (PayConstant.CoinBank);
-	}
-
-	/// <summary>Runs tenths of a second until done, at most the given seconds.</summary>
-	void Until (Func<bool> done, float seconds = 10)
-	{
-		for (int i = 0; i < seconds * 10 && !done (); i++) {
-			Run ("wait 0.1");
-		}
-		Assert.True (done ());
 	}
 
 	/// <summary>Waits for the scene to load, then for its first frames.</summary>

@@ -73,6 +73,15 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	/// <summary>Runs tenths of a second until done, at most the given seconds.</summary>
+	protected void Until (Func<bool> done, float seconds = 60)
+	{
+		for (int i = 0; i < seconds * 10 && !done (); i++) {
+			Run ("wait 0.1");
+		}
+		Assert.True (done ());
+	}
+
 	protected static GameObject Find (string name)
 	{
 		return Shell.Find (name);

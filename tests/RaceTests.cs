@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -47,14 +46,6 @@ public class RaceTests : GameTest
 	{
 		Until (() => Application.loadedLevelName == Constant.SCENE_LOADING, 3);
 		Until (() => Application.loadedLevelName == Constant.SceneName2Load, 30);
-	}
-
-	void Until (Func<bool> done, float seconds = 60)
-	{
-		for (int i = 0; i < seconds * 10 && !done (); i++) {
-			Run ("wait 0.1");
-		}
-		Assert.True (done ());
 	}
 
 	/// <summary>The engine's sound plays.</summary>
