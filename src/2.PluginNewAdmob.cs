@@ -146,13 +146,14 @@ public class PluginNewAdmob : MadPlugin {
     }
 
     /// <summary>
-    /// The sender is cast because this handler is only attached to interstitials. Reloading the
-    /// closed one lets the next HasInterstitial find it ready.
+    /// An interstitial shows only once, so the closed one is destroyed and a new one requested,
+    /// which the next HasInterstitial finds ready.
     /// </summary>
     public void HandleOnAdClosed(object sender, EventArgs args)
     {
 		Debug.Log ("ADMOB  HandleAdClosed event received");
-		LoadIntertitial((InterstitialAd)sender);
+		((InterstitialAd)sender).Destroy();
+		RequestIntertitial();
     }
 
     public void HandleOnAdLeftApplication(object sender, EventArgs args)

@@ -71,7 +71,7 @@ public class PluginUnityAds : MadPlugin {
 
 	public bool HasVideo()
 	{
-		return Advertisement.IsReady();
+		return Advertisement.IsReady("rewardedVideo");
 	}
 
 	public void ShowVideo(MadEventHandler handler)

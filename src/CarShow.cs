@@ -56,9 +56,9 @@ public class CarShow : MonoBehaviour {
     {
         int endIndex = mLastTouch;
         int start = mLastTouch;
-        // Only samples no older than 0.2 s before the newest one count toward the release
-        // velocity.
-        float timeStamp = preTime[endIndex] - LONGEST_PAST_TIME;
+        // Only samples from the last 0.2 s count toward the release velocity, so a release long
+        // after a drag does not coast.
+        float timeStamp = Time.time - LONGEST_PAST_TIME;
         // Walks backward from the newest sample, wrapping at index 0, until a sample is too old or
         // the walk comes back to the newest one.
         for (int i = (((start - 1) <= -1) ? NUM_PAST - 1 : start - 1); preTime[i] >= timeStamp && i != endIndex; i = (((start - 1) <= -1) ? NUM_PAST - 1 : start - 1))

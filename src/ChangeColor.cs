@@ -9,7 +9,7 @@ public class ChangeColor : MonoBehaviour {
         if (GUI.Button(new Rect(100, 200, 200, 40), "Change"))        
         {
             // Each press applies the scheme for the current count, then advances count, which
-            // returns to zero once it passes 3.
+            // returns to zero once it passes 2.
             switch (count)
             {
                 case 0:
@@ -22,7 +22,7 @@ public class ChangeColor : MonoBehaviour {
                     MaterialFactory.SetupForView(gameObject, "Yellow", "Brown", "V07_Red");
                     break;
             }
-            if(++count > 3)
+            if(++count > 2)
             {
                 count = 0;
             }

@@ -41,8 +41,7 @@ public class EasingDemo : MonoBehaviour {
     
     void Update() {
         elapsed += Time.deltaTime;
-        // Both limits are strict, so the last frame is usually set short of the destination and
-        // the object does not land exactly on it.
+        // Both limits are strict; the frame that passes the end sets the destination itself.
         if ( elapsed > delay && elapsed < delay + duration ) 
         {
             Vector3 result = new Vector3();
@@ -51,6 +50,10 @@ public class EasingDemo : MonoBehaviour {
             result.y = easing(time, source.y, delta.y, duration);
             result.z = easing(time, source.z, delta.z, duration);
             transform.position = result;
+        }
+        else if ( elapsed >= delay + duration && elapsed - Time.deltaTime < delay + duration )
+        {
+            transform.position = destination;
         }
     }
 }

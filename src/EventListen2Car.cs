@@ -489,8 +489,8 @@ public class EventListen2Car : MonoBehaviour, MadEventHandler
                 euler.x = Easing.OutCubic(time, sourcePanBar.x, deltaPanBar.x, duration2CarShow);
                 euler.y = Easing.OutCubic(time, sourcePanBar.y, deltaPanBar.y, duration2CarShow);
                 euler.z = Easing.OutCubic(time, sourcePanBar.z, deltaPanBar.z, duration2CarShow);
-                // The back button gets the same move as the bar this frame (old position minus
-                // new), so it follows the bar even when it sits outside it.
+                // The back button sits in the bar and is moved back by the bar's move (old position
+                // minus new), so it stays in place on screen while the bar slides away.
                 btnBack.transform.localPosition += panBar.transform.localPosition - euler;
                 panBar.transform.localPosition = euler;
                 spriteBack.MarkAsChangedLite();

@@ -232,17 +232,18 @@ public class EventListen2DialogResult : MonoBehaviour
 					break;
 				
 				case 2:
-					if (gold > 0 && records <= gold) {
+					// Only a finished race is judged by its time; an unfinished one loses.
+					if (reg.finished && gold > 0 && records <= gold) {
 						resultIndex = 0;
 						cupBg.spriteName = "ico_win";
 						cup.spriteName = "ico_cup1Big";
 						passWay = "gold";
-					} else if (silver > 0 && records <= silver) {
+					} else if (reg.finished && silver > 0 && records <= silver) {
 						resultIndex = 1;
 						cupBg.spriteName = "ico_win";
 						cup.spriteName = "ico_cup2Big";
 						passWay = "silver";
-					} else if (copper > 0 && records <= copper) {
+					} else if (reg.finished && copper > 0 && records <= copper) {
 						resultIndex = 2;
 						cupBg.spriteName = "ico_win";
 						cup.spriteName = "ico_cup3Big";
@@ -263,14 +264,14 @@ public class EventListen2DialogResult : MonoBehaviour
 				//处理每次新局（或刷新）的最好成绩奖励
 				float record = PlayerPrefs.GetFloat (Constant.GetKeyLevelRecord(info.Id), -1);
 				// A new best time earns the record bonus only together with a win; a losing best
-				// time is still saved but pays nothing.
+				// time of a finished race is still saved but pays nothing.
 				if (cupBg.spriteName.Equals ("ico_win") && (records < record || record < 0)) {
 					txtBreak.SetActive (true);
 					txtCoinRecord.text = info.Reward2NewRecord.ToString ();
 					totalCoin += info.Reward2NewRecord;
 					PlayerPrefs.SetFloat (Constant.GetKeyLevelRecord(info.Id), records);
 				} else {
-					if (records < record || record < 0) {
+					if (reg.finished && (records < record || record < 0)) {
 						PlayerPrefs.SetFloat (Constant.GetKeyLevelRecord(info.Id), records);
 						txtBreak.SetActive (true);
 						txtCoinRecord.text = "0（No reward）";

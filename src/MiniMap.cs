@@ -103,10 +103,14 @@ public class MiniMap : MonoBehaviour
 		mapTransform.Rotate(0f, this.preAngels.y - eulerAngles.y, 0f);
 		this.preAngels = eulerAngles;
 		Vector3 position = this.raceMgr.racer.carTransform.position;
-		this.offset.x = (this.orgX + position.x * this.scaleFactor - this.spaceWidth / 2f) / (float)this.mapTexture.width;
-		// Texel rows count from the top while texture v counts from the bottom, hence the 1 minus.
-		this.offset.y = 1f - (this.orgY - position.z * this.scaleFactor + this.spaceWidth / 2f) / (float)this.mapTexture.height;
-		this.material.mainTextureOffset = this.offset;
+		// Without a map texture there is nothing to scroll.
+		if (this.mapTexture)
+		{
+			this.offset.x = (this.orgX + position.x * this.scaleFactor - this.spaceWidth / 2f) / (float)this.mapTexture.width;
+			// Texel rows count from the top while texture v counts from the bottom, hence the 1 minus.
+			this.offset.y = 1f - (this.orgY - position.z * this.scaleFactor + this.spaceWidth / 2f) / (float)this.mapTexture.height;
+			this.material.mainTextureOffset = this.offset;
+		}
 		if (this.raceMgr.Status != RaceStatus.Stoped)
 		{
 			int playerCount = RaceManager.GetPlayerCount();

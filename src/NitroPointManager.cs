@@ -51,8 +51,8 @@ public class NitroPointManager : MonoBehaviour
 			
 			for (int i=0; i<nitroPoints.Length; i++) 
 			{
-				// An eatTime of 0 marks a pickup that is available. A pickup eaten while
-				// systemTime is still 0 is recorded as 0 and never respawns on its own.
+				// An eatTime of 0 marks a pickup that is available. Eat adds the part second not
+				// yet counted, so a pickup eaten in the first second is not taken for one.
 				if (eatTimes[i] > 0 && (systemTime - eatTimes[i]) > refreshTime)
 				{
 					nitroPoints[i].active = true;
@@ -68,7 +68,7 @@ public class NitroPointManager : MonoBehaviour
 		{
 			if (obj == nitroPoints[i])
 			{
-				eatTimes[i] = systemTime;
+				eatTimes[i] = systemTime + timeInterval;
 			}
 		}
 		

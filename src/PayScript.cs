@@ -27,7 +27,7 @@ public class PayScript : MonoBehaviour {
             if (result.Contains("#"))
             {
                 string moneyObtainedStr = result.Substring(result.IndexOf('#') + 1);
-                moneyObtained = int.Parse(moneyObtainedStr);
+                moneyObtained = Payment.PayPlugin.HandleFailedCode(moneyObtainedStr);
             }
             Payment.CallPayResult(false, moneyObtained);
         }

@@ -51,10 +51,9 @@ public class Payment
 	{
 		get
 		{
-			// CurrentPayWay is read only when a plugin already exists, and reading it refreshes
-			// payWay. A new plugin is then built for that value and cached until the platform
-			// reports a different one.
-			if (payPlugin == null || currentPayPluginID != CurrentPayWay)
+			// Reading CurrentPayWay refreshes payWay. A new plugin is then built for that value
+			// and cached until the platform reports a different one.
+			if (currentPayPluginID != CurrentPayWay || payPlugin == null)
 			{
 				payPlugin = CreatePayPlugin(payWay);
 				currentPayPluginID = payWay;
@@ -127,6 +126,7 @@ public class Payment
 	{		
 		currentPayPoint = PaymentSettings.GetPayPointFromBuyID(buyId);		
 		currentCallback = callback;
+		lastPaytime = Time.realtimeSinceStartup;
 		PayPlugin.Pay(currentPayPoint);
 	}
 	private static string wmChannelID;
@@ -149,10 +149,13 @@ public class Payment
 		// cancel at realtimeSinceStartup 3.2 is refused.
 		lastPaytime = 0;
 		// The callback is cleared before it runs, so IsPaying is false inside it and a Pay started
-		// from it keeps its new callback. This expects a callback to be pending.
+		// from it keeps its new callback. A result with no purchase pending is dropped.
 		var cb = currentCallback;
 		currentCallback = null;
-		cb(isSuccess, code);
+		if (cb != null)
+		{
+			cb(isSuccess, code);
+		}
 	}
 
 	static float lastPaytime = 0f;

@@ -195,8 +195,8 @@ public class PlatformUtil
 
 	private static bool HandleOnlineSwitch(string val, bool defaultVal)
 	{
-		// Spaces are stripped and the value is lowercased, so " On " matches "on". Null or empty
-		// returns defaultVal.
+		// Spaces are stripped and the value is lowercased, so " On " matches "on". Null, empty or
+		// any other value returns defaultVal.
 		if (!string.IsNullOrEmpty(val))
 		{
 			val = val.Replace(" ", string.Empty);
@@ -209,7 +209,7 @@ public class PlatformUtil
 			{
 				return false;
 			}
-			return !defaultVal;
+			return defaultVal;
 		}
 		return defaultVal;
 	}

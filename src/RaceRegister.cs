@@ -66,8 +66,9 @@ public class RaceRegister {
 		}
 		this.finished = true;
 		// Scales the partial lap time up to a full lap, e.g. 20 s over 500 of 1000 units gives 40
-		// s; a currentDistance of zero divides by zero.
-		float standardLapTime = timeRecords [currentLap] * lapDistance / currentDistance;
+		// s. A car with no distance yet in this lap keeps its last lap's time (on the first lap,
+		// the time so far).
+		float standardLapTime = currentDistance > 0 ? timeRecords [currentLap] * lapDistance / currentDistance : timeRecords [currentLap > 0 ? currentLap - 1 : 0];
 		for (int i=currentLap; i<RaceManager.levelConfig.circles; i++) {
 			timeRecords [i] = standardLapTime;
 		}

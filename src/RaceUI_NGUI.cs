@@ -250,8 +250,8 @@ public class RaceUI_NGUI : RaceUIBase
 		
 		sliderNitro.value = sliderSpeed.value = 0;
 		
-		// Starts with the last position so the first rank update always differs and relabels.
-		standing = raceManager.PlayerCount - 1;
+		// Starts with no position so the first rank update always differs and relabels.
+		standing = -1;
 		labelPosition.color = Color.white;
 		
 		if(spriteCountDown.gameObject.activeSelf){
@@ -458,7 +458,7 @@ public class RaceUI_NGUI : RaceUIBase
 		
 		if (num == 0)
 		{
-			StartCoroutine(HideGo());
+			StartCoroutine("HideGo");
 		}
 	}
 	

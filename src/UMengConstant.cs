@@ -125,7 +125,7 @@ public class UMengConstant
 
     public static void onEvent(string eventId, int label)
     {
-        PlatformUtil.OnEvent(eventId, null);
+        PlatformUtil.OnEvent(eventId, label.ToString());
     }
 
     public static void onEventCalculate(string eventId, string value)

@@ -248,7 +248,7 @@ public class WMCar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts the car on its route at a race distance and lane.
+	/// Puts the car on its route at a race distance and lane; its register ranks it from there.
 	/// </summary>
 	public void Place(Route route, float distance, float lane)
 	{
@@ -256,6 +256,7 @@ public class WMCar : MonoBehaviour
 		this.distance = distance;
 		this.lane = this.laneTarget = lane;
 		this.Move(0);
+		this.UpdateRegister();
 	}
 
 	public void Reset()

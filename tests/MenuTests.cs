@@ -213,10 +213,11 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void CancelPayIsRefusedInTheFirstFiveSecondsThenFailsThePendingPay ()
+	public void CancelPayIsRefusedInTheFiveSecondsAfterAPayThenFailsThePendingPay ()
 	{
 		List<string> got = new List<string> ();
 		Menu ();
+		Run ("wait 5");
 		Payment.Pay (1, (ok, code) => got.Add (ok + " " + code), 0);
 		Assert.False (Payment.CancelPay ());
 		Assert.True (Payment.IsPaying ());
@@ -232,6 +233,8 @@ public class MenuTests : GameTest
 	[InlineData ("success#120", "True 120")]
 	[InlineData ("success", "True 0")]
 	[InlineData ("fail#-3", "False -3")]
+	// the pay plugin reads the failure code: a code that is no number is 0
+	[InlineData ("fail#cancel", "False 0")]
 	public void PayScriptPassesTheJavaSidesAnswerToThePendingPay (string answer, string result)
 	{
 		List<string> got = new List<string> ();

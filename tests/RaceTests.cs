@@ -26,8 +26,8 @@ public class RaceTests : GameTest
 		Loading ();
 	}
 
-	/// <summary>Enters a race as the car screen's start does: the level's config and the hero at its slot.</summary>
-	void Enter (int level, string mode = "career", bool tilt = false)
+	/// <summary>Enters a race as the car screen's start does: the level's config and the hero at its slot (or the one given).</summary>
+	void Enter (int level, string mode = "career", bool tilt = false, int slot = -1)
 	{
 		Menu ();
 		if (tilt) {
@@ -37,7 +37,7 @@ public class RaceTests : GameTest
 		PayLogic.SetCurrentLevelIndex (mode, level);
 		LevelInfo info = RaceConfig.GetLevelInfo (level, mode);
 		RaceConfig.VehicleInfo hero = new RaceConfig.VehicleInfo (true, "Hero", "head_u_02", RaceConfig.CarDictionary ["EVO3"]);
-		RaceManager.StartLevel (RaceConfig.GetLevelConfig (info), hero, info.PositionHero);
+		RaceManager.StartLevel (RaceConfig.GetLevelConfig (info), hero, slot < 0 ? info.PositionHero : slot);
 		Loading ();
 	}
 
@@ -260,6 +260,14 @@ public class RaceTests : GameTest
 		NoErrors ();
 	}
 
+	[Fact]
+	public void AHeroThatStartsLastIsShownInLastPlace ()
+	{
+		Enter (0, "career", false, 0);
+		Until (() => Mgr.Status == RaceStatus.Racing, 10);
+		Assert.Equal ("3", Text ("labelPosition"));
+	}
+
 	[Theory]
 	// rank race C01: copper for third
 	[InlineData (0, 3, 30, "ico_cup3Big", 300 + 200, true)]
@@ -268,6 +276,8 @@ public class RaceTests : GameTest
 	// time race C02: gold within 90 s, silver 120, copper 150
 	[InlineData (1, 2, 100, "ico_cup2Big", 600 + 200, true)]
 	[InlineData (1, 1, 160, null, 100, false)]
+	// a time race the hero has not finished (no time) is lost and keeps no record
+	[InlineData (1, 1, 0, null, 100, false)]
 	// C05, the fifth career level: the rate prompt once passed
 	[InlineData (4, 1, 170, "ico_cup1Big", 1800 + 400, true)]
 	public void TheResultGivesTheCupRewardsAndUnlocksByRankOrTime (int level, int place, float seconds, string cup, int coins, bool pass)
@@ -281,6 +291,7 @@ public class RaceTests : GameTest
 				regs [i].standing = other++;
 			}
 			regs [i].timeRecords [0] = seconds + regs [i].standing;
+			regs [i].finished = seconds > 0;
 		}
 		int bank = PayConstant.CoinBank;
 		Mgr.raceUI.ShowFinishedWindow ();
@@ -289,6 +300,7 @@ public class RaceTests : GameTest
 		Assert.Equal (coins.ToString (), Text ("txtCoinTotal"));
 		Assert.Equal (bank + coins, PayConstant.CoinBank);
 		Assert.Equal (place, PlayerPrefs.GetInt ("level_rank_" + RaceConfig.GetLevelInfo (level, "career").Id));
+		Assert.Equal (seconds > 0, PlayerPrefs.GetFloat ("level_record_" + RaceConfig.GetLevelInfo (level, "career").Id, -1) >= 0);
 		Assert.Equal (pass, PlayerPrefs.GetInt ("level_locked_" + RaceConfig.GetLevelInfo (level + 1, "career").Id) == 1);
 		Assert.Equal (level == 4, GameObject.FindGameObjectWithTag ("DialogAlert") != null);
 		Run ("click btnRestart");
@@ -333,6 +345,14 @@ public class RaceTests : GameTest
 		Assert.True (b.Behind (a));
 		b.totalTime = 40;
 		Assert.True (a.Behind (b));
+
+		// a car just over the line keeps its last lap's time for the laps left
+		RaceRegister d = new RaceRegister (null);
+		d.Reset ();
+		d.currentLap = 1;
+		d.timeRecords [0] = 25;
+		d.ForceFinished (800);
+		Assert.Equal (50, d.totalTime);
 	}
 
 	[Theory]

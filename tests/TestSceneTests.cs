@@ -38,7 +38,7 @@ public class TestSceneTests : GameTest
 	}
 
 	[Fact]
-	public void ChangeCyclesThreePaintsAndAPressThatKeepsTheLast ()
+	public void ChangeCyclesThreePaints ()
 	{
 		Start ("TestScene");
 		string[][] seen = new string[5][];
@@ -49,8 +49,8 @@ public class TestSceneTests : GameTest
 		Assert.Equal (new[] { "View_Glass_Black", "View_Color_Red", "View_Img_V06_Black" }, seen [0]);
 		Assert.Equal (new[] { "View_Glass_Blue", "View_Color_Blue", "View_Img_V06_White" }, seen [1]);
 		Assert.Equal (new[] { "View_Glass_Brown", "View_Color_Yellow", "View_Img_V07_Red" }, seen [2]);
-		Assert.Equal (seen [2], seen [3]);
-		Assert.Equal (seen [0], seen [4]);
+		Assert.Equal (seen [0], seen [3]);
+		Assert.Equal (seen [1], seen [4]);
 		NoErrors ();
 	}
 }

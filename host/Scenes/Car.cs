@@ -108,7 +108,8 @@ public static partial class Scenes
 			c.btnFreeCoin = CarButton (t, "btnFreeCoin");
 			c.btnCollider = CarButton (t, "btnCollider");
 			c.btnStart = CarButton (t, "btnStart", "Start");
-			c.btnBack = CarButton (t, "btnBack");
+			c.panBar = Builder.Obj ("panBar", t);
+			c.btnBack = CarButton (c.panBar.transform, "btnBack");
 			Builder.Add<UISprite> (c.btnBack.transform, "Background").spriteName = "btn_back";
 			c.btnBuyPaint = CarButton (t, "btnBuyPaint", "");
 			Builder.Add<UITexture> (c.btnBuyPaint.transform, "iconCoin");

@@ -72,6 +72,8 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return loaded && !AdNetworks.FailAll; }
 
+		public void Destroy() { loaded = false; }
+
 		public void Show()
 		{
 			if (!IsLoaded())
